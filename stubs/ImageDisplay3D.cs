@@ -51,12 +51,7 @@ namespace Caldafen.Image
         public void SetImage([In] SimpleImage colorImage, [In] RangeD colorThresholds, [In] Color[] colorTable,
             [In] SimpleImage zImage, [In] RangeD zThresholds)
         {
-            Size size = colorImage.PixelSize;
-            Bitmap bmp = new Bitmap(size.Width, size.Height);
-            for (int y = 0; y < size.Height; ++y)
-                for (int x = 0; x < size.Width; ++x)
-                    bmp.SetPixel(x, y, ColorTable.Lookup(colorTable, colorThresholds, colorImage.Data[y * size.Width + x]));
-            colors_ = bmp;
+            colors_ = ColorTable.MakeBitmap(colorImage, colorTable, colorThresholds);
         }
 
         public void SetImage([In] Bitmap colorBmp, [In] SimpleImage zImage, [In] RangeD zThresholds)

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using Caldafen.Common;
 
@@ -65,6 +66,58 @@ namespace Caldafen.Image
                 return intensity < thresholds.Lower ? 0 : count - 1;
 
             return new DblToIntMap(thresholds, new Range(0, count - 1)).XToFWithLimit(intensity);
+        }
+
+        /// <summary>
+        /// The image through the table: each pixel is the entry for its intensity.
+        /// </summary>
+        public static Bitmap MakeBitmap([In] SimpleImage image, [In] Color[] table, [In] RangeD thresholds)
+        {
+            double[] data = image.Data;
+            Color[] colors = new Color[data.Length];
+            for (int i = 0; i < data.Length; ++i)
+                colors[i] = Lookup(table, thresholds, data[i]);
+            return MakeBitmap(colors, image.PixelSize);
+        }
+
+        /// <summary>
+        /// A bitmap of the row-major colours.
+        /// </summary>
+        public static Bitmap MakeBitmap([In] Color[] colors, [In] Size size)
+        {
+            Bitmap bmp = new Bitmap(size.Width, size.Height, PixelFormat.Format32bppArgb);
+            BitmapData bits = bmp.LockBits(new Rectangle(Point.Empty, size), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+            int[] row = new int[size.Width];
+            for (int y = 0; y < size.Height; ++y)
+            {
+                for (int x = 0; x < size.Width; ++x)
+                    row[x] = colors[y * size.Width + x].ToArgb();
+                Marshal.Copy(row, 0, bits.Scan0 + y * bits.Stride, size.Width);
+            }
+            bmp.UnlockBits(bits);
+            return bmp;
+        }
+
+        /// <summary>
+        /// The row-major colours of a bitmap.
+        /// </summary>
+        public static Color[] GetColors([In] Bitmap bmp)
+        {
+            Size size = bmp.Size;
+            Color[] colors = new Color[size.Width * size.Height];
+            using (Bitmap copy = new Bitmap(bmp))
+            {
+                BitmapData bits = copy.LockBits(new Rectangle(Point.Empty, size), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                int[] row = new int[size.Width];
+                for (int y = 0; y < size.Height; ++y)
+                {
+                    Marshal.Copy(bits.Scan0 + y * bits.Stride, row, 0, size.Width);
+                    for (int x = 0; x < size.Width; ++x)
+                        colors[y * size.Width + x] = Color.FromArgb(row[x]);
+                }
+                copy.UnlockBits(bits);
+            }
+            return colors;
         }
 
         static Color Blend(Color a, Color b, double t)

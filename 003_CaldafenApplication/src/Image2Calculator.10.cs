@@ -57,7 +57,7 @@ namespace Caldafen.Application
       Cursor.Current = Cursors.WaitCursor;
       try
       {
-        if (imbR.Image == null)  // If right image hasn't been loaded then load unconditionally as left.
+        if (imbR.ImageColor == null)  // If right image hasn't been loaded then load unconditionally as left.
         {
           imbL.SetBitmap(bmp);
           ColorToLeftImageList();
@@ -71,7 +71,7 @@ namespace Caldafen.Application
         }
         else
         {
-          if (bmp.Size.Equals(imbR.Image.PixelSize))  // If images sizes is equal then load unconditionally as left.
+          if (bmp.Size.Equals(imbR.ImageColorSize))  // If images sizes is equal then load unconditionally as left.
           {
             imbL.SetBitmap(bmp);
             ColorToLeftImageList();
@@ -94,7 +94,8 @@ namespace Caldafen.Application
               imbL.SetBitmap(bmp);
               ColorToLeftImageList();
 
-              imbR.Image = null;
+              imbR.ImageColor = null;
+              Array.Clear(imageList, (int)ImageType.rightImageBegin, 4);
               answerImage = null;
               imbAnswer.Image = null;
               imbRgbComposition.Image = null;
@@ -137,7 +138,7 @@ namespace Caldafen.Application
       Cursor.Current = Cursors.WaitCursor;
       try
       {
-        if (imbL.Image == null)
+        if (imbL.ImageColor == null)
         {
           imbR.SetBitmap(bmp);
           ColorToRightImageList();
@@ -150,7 +151,7 @@ namespace Caldafen.Application
         }
         else
         {
-          if (bmp.Size.Equals(imbL.Image.PixelSize))
+          if (bmp.Size.Equals(imbL.ImageColorSize))
           {
             imbR.SetBitmap(bmp);
             ColorToRightImageList();
@@ -173,7 +174,8 @@ namespace Caldafen.Application
               imbR.SetBitmap(bmp);
               ColorToRightImageList();
 
-              imbL.Image = null;
+              imbL.ImageColor = null;
+              Array.Clear(imageList, (int)ImageType.leftImageBegin, 4);
               answerImage = null;
               imbAnswer.Image = null;
               imbRgbComposition.Image = null;
@@ -893,7 +895,7 @@ namespace Caldafen.Application
 
                   nLeftParenthesisIndex = nLeftParenthesisIndex - nLength;
                   text = text.Remove(nLeftParenthesisIndex, nRightPos - nLeftParenthesisIndex + 1);
-                  param1IndexValue = String.Format(funcFormat, j, startIndexOfFuncParam);
+                  param1IndexValue = String.Format(funcFormat, j - 4 + (int)OperatorType.exp, startIndexOfFuncParam);
                   startIndexOfFuncParam += 2;
                   text = text.Insert(nLeftParenthesisIndex, param1IndexValue);
                   nLeftParenthesisCount = nLeftParenthesisIndex + param1IndexValue.Length;
@@ -917,7 +919,7 @@ namespace Caldafen.Application
 
                   text = text.Remove(nLeftParenthesisIndex, nRightPos - nLeftParenthesisIndex + 1);
                   nCount = startIndexOfFuncParam++;
-                  param1IndexValue = String.Format(funcFormat, j, nCount);
+                  param1IndexValue = String.Format(funcFormat, j - 4 + (int)OperatorType.exp, nCount);
                   text = text.Insert(nLeftParenthesisIndex, param1IndexValue);
                   nLeftParenthesisCount = nLeftParenthesisIndex + param1IndexValue.Length;
                   nLen = expression.Length - text.Length;
@@ -989,11 +991,35 @@ namespace Caldafen.Application
     }
     private enum FactorType
     {
+      none = 0,
+      digits = 1,
+      constant = 2,
       binaryExp = 3,
       arithmetic4 = 4,
       func1 = 5,
       func2 = 6,
+      variable = 7,
+      image = 8,
+      param = 9,
       unknown = -1
+    }
+    /// <summary>
+    /// The image planes, in imageTexts order: slots 0-3 of imageList are the left image, 4-7 the right.
+    /// </summary>
+    private enum ImageType
+    {
+      leftR = 0,
+      leftG = 1,
+      leftB = 2,
+      leftMax = 3,
+      rightR = 4,
+      rightG = 5,
+      rightB = 6,
+      rightMax = 7,
+      leftImageBegin = leftR,
+      leftImageEnd = leftMax,
+      rightImageBegin = rightR,
+      rightImageEnd = rightMax,
     }
 
 

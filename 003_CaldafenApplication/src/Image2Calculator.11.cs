@@ -839,10 +839,10 @@ namespace Caldafen.Application
 								case OperatorType.exp:
 									c = Math.Exp(alpha);
 									break;
-								case OperatorType.positive:
+								case OperatorType.unaryPlus:
 									c = alpha;
 									break;
-								case OperatorType.negative:
+								case OperatorType.unaryMinus:
 									c = -alpha;
 									break;
 								case OperatorType.sqrt:

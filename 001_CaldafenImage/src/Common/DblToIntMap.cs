@@ -37,7 +37,8 @@ namespace Caldafen.Common
         /// </summary>
         public int XToFWithLimit([In] double x)
         {
-            return Math.Min(Math.Max(XToF(x), f_.Lower), f_.Upper);
+            int f = XToF(x);
+            return Math.Min(Math.Max(f, Math.Min(f_.Lower, f_.Upper)), Math.Max(f_.Lower, f_.Upper));
         }
 
         /// <summary>
