@@ -27,7 +27,12 @@ namespace Caldafen.Image
 
         RangeD intensityThresholds_ = new RangeD(0, 255);
 
-        static readonly Color[] grayTable = ColorTable.Make(ColorMapType.gray);
+        Color[] table_ = ColorTable.Make(ColorMapType.gray);
+
+        double zoom_ = 1;
+
+        // Where the image's top-left corner is drawn, in control pixels.
+        Point offset_;
 
         public event PointIntensityEventHandler OnPointIntensity;
 
@@ -45,7 +50,7 @@ namespace Caldafen.Image
         public SimpleImage Image
         {
             get { return image_; }
-            [param: In]set { image_ = value; Invalidate(); }
+            [param: In]set { image_ = value; Offset = offset_; }
         }
 
         /// <summary>
@@ -76,6 +81,46 @@ namespace Caldafen.Image
         }
 
         /// <summary>
+        /// The colours the grey image is shown through.
+        /// </summary>
+        protected Color[] Table
+        {
+            get { return table_; }
+            [param: In]set { table_ = value; Invalidate(); }
+        }
+
+        /// <summary>
+        /// The scale over the one that fits the image into the control.
+        /// </summary>
+        protected double Zoom
+        {
+            get { return zoom_; }
+            [param: In]set { zoom_ = value; Offset = offset_; }
+        }
+
+        /// <summary>
+        /// Where the image's top-left corner is drawn, kept so that a zoomed image covers the
+        /// control.
+        /// </summary>
+        protected Point Offset
+        {
+            get { return offset_; }
+            [param: In]set
+            {
+                Size size = SourceSize;
+                double scale = DisplayScale;
+                offset_ = new Point(LimitOffset(value.X, ClientSize.Width - (int)(size.Width * scale)),
+                    LimitOffset(value.Y, ClientSize.Height - (int)(size.Height * scale)));
+                Invalidate();
+            }
+        }
+
+        static int LimitOffset(int offset, int lowest)
+        {
+            return lowest >= 0 ? 0 : Math.Min(Math.Max(offset, lowest), 0);
+        }
+
+        /// <summary>
         /// Takes the bitmap's pixels as the colours.
         /// </summary>
         public void SetBitmap([In] Bitmap bmp)
@@ -102,7 +147,7 @@ namespace Caldafen.Image
         Bitmap MakeSourceBitmap()
         {
             if (image_ != null)
-                return ColorTable.MakeBitmap(image_, grayTable, intensityThresholds_);
+                return ColorTable.MakeBitmap(image_, table_, intensityThresholds_);
             if (imageColor_ != null)
                 return ColorTable.MakeBitmap(imageColor_, imageColorSize_);
             return null;
@@ -113,13 +158,54 @@ namespace Caldafen.Image
             get { return image_ != null ? image_.PixelSize : imageColorSize_; }
         }
 
-        // The scale that fits the source into the client, aspect kept.
+        // The scale that fits the source into the client, aspect kept, times the zoom.
         double DisplayScale
         {
             get
             {
                 Size size = SourceSize;
-                return Math.Min(ClientSize.Width / (double)size.Width, ClientSize.Height / (double)size.Height);
+                if (size.IsEmpty)
+                    return zoom_;
+                return zoom_ * Math.Min(ClientSize.Width / (double)size.Width, ClientSize.Height / (double)size.Height);
+            }
+        }
+
+        /// <summary>
+        /// The source pixel under a control point, or -1, -1 outside the image.
+        /// </summary>
+        protected Point ToSource([In] Point location)
+        {
+            Size size = SourceSize;
+            double scale = DisplayScale;
+            Point source = new Point((int)Math.Floor((location.X - offset_.X) / scale), (int)Math.Floor((location.Y - offset_.Y) / scale));
+            if (source.X < 0 || source.Y < 0 || source.X >= size.Width || source.Y >= size.Height)
+                return new Point(-1, -1);
+            return source;
+        }
+
+        /// <summary>
+        /// What the control shows, at its size.
+        /// </summary>
+        protected Bitmap MakeViewBitmap()
+        {
+            Bitmap bmp = new Bitmap(Math.Max(ClientSize.Width, 1), Math.Max(ClientSize.Height, 1));
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(BackColor == Color.Transparent ? SystemColors.Control : BackColor);
+                PaintView(g);
+            }
+            return bmp;
+        }
+
+        protected virtual void PaintView([In] Graphics g)
+        {
+            using (Bitmap source = MakeSourceBitmap())
+            {
+                if (source == null)
+                    return;
+                double scale = DisplayScale;
+                DrawScaled(g, source, new Rectangle(offset_.X, offset_.Y,
+                    (int)(source.Width * scale), (int)(source.Height * scale)));
             }
         }
 
@@ -133,14 +219,13 @@ namespace Caldafen.Image
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            using (Bitmap source = MakeSourceBitmap())
-            {
-                if (source == null)
-                    return;
-                double scale = DisplayScale;
-                DrawScaled(e.Graphics, source, new Rectangle(0, 0,
-                    (int)(source.Width * scale), (int)(source.Height * scale)));
-            }
+            PaintView(e.Graphics);
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            Offset = offset_;
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -149,13 +234,11 @@ namespace Caldafen.Image
             if (image_ == null && imageColor_ == null)
                 return;
 
-            Size size = SourceSize;
-            double scale = DisplayScale;
-            Point source = new Point((int)(e.X / scale), (int)(e.Y / scale));
-            if (source.X < 0 || source.Y < 0 || source.X >= size.Width || source.Y >= size.Height)
+            Point source = ToSource(e.Location);
+            if (source.X < 0)
                 return;
 
-            int index = source.Y * size.Width + source.X;
+            int index = source.Y * SourceSize.Width + source.X;
             double intensity;
             if (image_ != null)
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
+using Caldafen.Common;
 
 namespace Caldafen.Image
 {
@@ -27,6 +28,19 @@ namespace Caldafen.Image
         public double[] Data
         {
             get { return data_; }
+        }
+
+        /// <summary>
+        /// A new image rescaled linearly so that its smallest value is 0 and its largest 1; a flat
+        /// image gives 0.
+        /// </summary>
+        public SimpleImage NormalizeIntensity()
+        {
+            RangeD range = General.GetMinAndMaxValues(data_);
+            SimpleImage image = new SimpleImage(pixelSize_);
+            for (int i = 0; i < data_.Length; ++i)
+                image.data_[i] = range.Difference == 0 ? 0 : (data_[i] - range.Lower) / range.Difference;
+            return image;
         }
     }
 }

@@ -14,6 +14,8 @@ namespace Caldafen.Image
     {
         const string saveFilter = "PNG (*.png)|*.png|JPEG (*.jpg)|*.jpg|BMP (*.bmp)|*.bmp|GIF (*.gif)|*.gif|TIFF (*.tif)|*.tif";
 
+        const string loadFilter = "Image (*.png;*.jpg;*.bmp;*.gif;*.tif)|*.png;*.jpg;*.bmp;*.gif;*.tif";
+
         static readonly ImageFormat[] saveFormats =
             { ImageFormat.Png, ImageFormat.Jpeg, ImageFormat.Bmp, ImageFormat.Gif, ImageFormat.Tiff };
 
@@ -32,6 +34,44 @@ namespace Caldafen.Image
             catch (Exception e)
             {
                 throw new AoException("Failed to load image file[" + fileName + "]:" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Asks for an image file and reads it as a grey image of the pixels' mean of red, green
+        /// and blue, 0 to 255; null when the user cancels.
+        /// </summary>
+        public static SimpleImage LoadImageFile()
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.Filter = loadFilter;
+                if (dialog.ShowDialog() != DialogResult.OK)
+                    return null;
+
+                using (Bitmap bmp = LoadImageFile(dialog.FileName))
+                {
+                    Color[] colors = ColorTable.GetColors(bmp);
+                    SimpleImage image = new SimpleImage(bmp.Size);
+                    for (int i = 0; i < colors.Length; ++i)
+                        image.Data[i] = (colors[i].R + colors[i].G + colors[i].B) / 3.0;
+                    return image;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The colour dialog on the colour; true, with the colour chosen, on OK.
+        /// </summary>
+        public static bool ShowColorDialog(ref Color color)
+        {
+            using (ColorDialog dialog = new ColorDialog())
+            {
+                dialog.Color = color;
+                if (dialog.ShowDialog() != DialogResult.OK)
+                    return false;
+                color = dialog.Color;
+                return true;
             }
         }
 

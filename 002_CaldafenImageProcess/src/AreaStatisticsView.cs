@@ -307,8 +307,10 @@ namespace Caldafen.ImageProcess
             [In] object sender,
             [In] EventArgs e)
         {
-            // This handler raises the event with the zero-based index of the selected region. It
-            // reads CurrentCell, which is null when the grid has no current cell.
+            // This handler raises the event with the zero-based index of the selected region. While
+            // the grid has no current cell there is no region to report.
+            if (dgvStatistics.CurrentCell == null)
+                return;
             int newRowIndex = dgvStatistics.CurrentCell.RowIndex;
             int aoiNo;
 
@@ -730,14 +732,14 @@ namespace Caldafen.ImageProcess
                     double d1;
 
                     // In phase mode the Min and Max columns are relabelled as P.Variance[ms^2] and
-                    // σ[ms], and they receive values derived from sigma. They use the same +π
-                    // offset and period scaling as the average time. The first value is the square
-                    // of the second.
-                    d1 = (sigma + Math.PI) * lockInPeriodS / (2 * Math.PI);
+                    // σ[ms], and they receive values derived from sigma. A spread has no origin, so
+                    // only the period scaling of the average time applies, not its +π offset. The
+                    // first value is the square of the second.
+                    d1 = sigma * lockInPeriodS / (2 * Math.PI);
                     d1 = d1 * d1;
                     aStatisticsInfo[(int)ColumnItem.minValue] = d1.ToString(num5Format); ;
 
-                    d1 = (sigma + Math.PI) * lockInPeriodS / (2 * Math.PI);
+                    d1 = sigma * lockInPeriodS / (2 * Math.PI);
                     aStatisticsInfo[(int)ColumnItem.maxValue] = d1.ToString(num5Format); ;
                 }
                 // ----------------- .pVariance, .sigma ----------------

@@ -171,6 +171,8 @@ namespace Caldafen.ImageProcess
             clbColorMapBar.IsAlpha = false;
             clbColorMapBar.IsAutoEnhancement = true;
             clbColorMapBar.SourceImage = sourceImage_;
+            // The colour bar is usable once the image is shown.
+            clbColorMapBar.Enabled = true;
         }
 
         /// <summary>

@@ -32,6 +32,7 @@ namespace Caldafen.ImageProcess
             // One slot per ToolStrip is allocated but each entry stays null until a saved config
             // or the form fills it in.
             toolStripConfigList = new ToolStripConfig[PrivateDefault.toolStripCount];
+            splitterDistanceOfMain = PrivateDefault.splitterDistanceOfMain;
         }
 
         /// <summary>
@@ -183,6 +184,11 @@ namespace Caldafen.ImageProcess
             /// The nominal count of ToolStrip(s).
             /// </summary>
             public const int toolStripCount = 1;
+
+            /// <summary>
+            /// The designer's distance of the main splitter.
+            /// </summary>
+            public const int splitterDistanceOfMain = 450;
         }
 
         #endregion

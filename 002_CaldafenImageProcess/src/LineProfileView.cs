@@ -18,7 +18,7 @@ namespace Caldafen.ImageProcess {
 			// a half-made form is not left behind.
 			Boolean isConstructCompleted = false;
 			try {
-				this.msLockInPeriod = Caldafen.Common.General.FromS( lockInPeriod, TimeUnit.ms );
+				this.msLockInPeriod = Caldafen.Common.General.FromS( lockInPeriod, TimeUnit.Milli );
 				{
 					Size pixelSize_ = image.PixelSize;
 					Range xCandidate_ = new Range( 0, pixelSize_.Width - 1 );

@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Windows.Forms;
+using System.Xml.Serialization;
 
 namespace Caldafen.Common
 {
@@ -65,6 +69,156 @@ namespace Caldafen.Common
                 range.Upper = Math.Max(range.Upper, value);
             }
             return range;
+        }
+    
+        public static int GetEnumMemberCount([In] Type enumType)
+        {
+            return Enum.GetValues(enumType).Length;
+        }
+
+        /// <summary>
+        /// The time in seconds counted in the unit.
+        /// </summary>
+        public static double FromS([In] double seconds, [In] TimeUnit unit)
+        {
+            return seconds * Math.Pow(10, (int)unit);
+        }
+
+        /// <summary>
+        /// A percentage as a ratio: 100 gives 1.
+        /// </summary>
+        public static double ToRatio([In] double percent)
+        {
+            return percent / 100.0;
+        }
+
+        /// <summary>
+        /// How far the point lies right of and below the origin.
+        /// </summary>
+        public static Size GetPointGap([In] Point point, [In] Point origin)
+        {
+            return new Size(point.X - origin.X, point.Y - origin.Y);
+        }
+
+        /// <summary>
+        /// The same two corners, with Left &lt;= Right and Top &lt;= Bottom.
+        /// </summary>
+        public static Rectangle Normalize([In] Rectangle rect)
+        {
+            return Rectangle.FromLTRB(Math.Min(rect.Left, rect.Right), Math.Min(rect.Top, rect.Bottom),
+                Math.Max(rect.Left, rect.Right), Math.Max(rect.Top, rect.Bottom));
+        }
+
+        public static void CopyArray<T>([In] T[] source, [In] T[] destination)
+        {
+            Array.Copy(source, destination, source.Length);
+        }
+
+        /// <summary>
+        /// Reads the settings of the type from the XML file. Any failure, a missing file too,
+        /// throws AoException.
+        /// </summary>
+        public static object LoadConfig([In] string path, [In] Type type)
+        {
+            try
+            {
+                using (StreamReader reader = new StreamReader(path))
+                {
+                    object config = new XmlSerializer(type).Deserialize(reader);
+                    if (config == null)
+                        throw new InvalidDataException("empty");
+                    return config;
+                }
+            }
+            catch (Exception e)
+            {
+                throw new AoException("Failed to load config file[" + path + "]:" + e.Message);
+            }
+        }
+
+        public static void SaveConfig([In] string path, [In] object config)
+        {
+            try
+            {
+                using (StreamWriter writer = new StreamWriter(path))
+                {
+                    new XmlSerializer(config.GetType()).Serialize(writer, config);
+                }
+            }
+            catch (Exception e)
+            {
+                throw new AoException("Failed to save config file[" + path + "]:" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Asks for a file name, then writes the headers and the rows as CSV. Failures are shown.
+        /// </summary>
+        public static void SaveDataGridViewAsCsvFile([In] DataGridView table)
+        {
+            List<string> lines = new List<string>();
+            List<string> cells = new List<string>();
+            foreach (DataGridViewColumn column in table.Columns)
+                cells.Add(column.HeaderText);
+            lines.Add(ToCsvLine(cells));
+            foreach (DataGridViewRow row in table.Rows)
+            {
+                if (row.IsNewRow)
+                    continue;
+                cells.Clear();
+                foreach (DataGridViewCell cell in row.Cells)
+                    cells.Add(Convert.ToString(cell.Value));
+                lines.Add(ToCsvLine(cells));
+            }
+            SaveCsvLines(lines);
+        }
+
+        /// <summary>
+        /// Asks for a file name, then writes each array of columns under its title as CSV.
+        /// </summary>
+        public static void SaveAsCsvFile([In] string[] titles, [In] object[] columns)
+        {
+            List<string> lines = new List<string>();
+            lines.Add(ToCsvLine(titles));
+            int rows = ((Array)columns[0]).Length;
+            for (int r = 0; r < rows; ++r)
+            {
+                List<string> cells = new List<string>();
+                foreach (object column in columns)
+                    cells.Add(Convert.ToString(((Array)column).GetValue(r)));
+                lines.Add(ToCsvLine(cells));
+            }
+            SaveCsvLines(lines);
+        }
+
+        static string ToCsvLine(IEnumerable<string> cells)
+        {
+            List<string> quoted = new List<string>();
+            foreach (string cell in cells)
+            {
+                string text = cell ?? "";
+                quoted.Add(text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"");
+            }
+            return string.Join(",", quoted);
+        }
+
+        static void SaveCsvLines(List<string> lines)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Filter = "CSV (*.csv)|*.csv";
+                if (dialog.ShowDialog() != DialogResult.OK)
+                    return;
+                try
+                {
+                    File.WriteAllLines(dialog.FileName, lines);
+                }
+                catch (Exception e)
+                {
+                    MessageBox.Show("Failed to save CSV file[" + dialog.FileName + "]:" + e.Message, dialog.Title,
+                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
         }
     }
 }
