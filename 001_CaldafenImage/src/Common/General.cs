@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
@@ -48,8 +47,7 @@ namespace Caldafen.Common
         /// </summary>
         public static string GetExecutingPath()
         {
-            Assembly assembly = Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly();
-            return Path.GetDirectoryName(assembly.Location);
+            return AppDomain.CurrentDomain.BaseDirectory;
         }
 
         public static string CombineExecutingPathAndFileName([In] string fileName)
