@@ -615,7 +615,7 @@ namespace Caldafen.ImageProcess
         {
             // Copy uses the displayed bitmap, so the clipboard gets the view as shown, unlike save
             // and print, which use source size.
-            Clipboard.SetDataObject(imdImage.MakeDisplayBitmap());
+            Clipboard.SetImage(imdImage.MakeDisplayBitmap());
         }
 
         /// <summary>

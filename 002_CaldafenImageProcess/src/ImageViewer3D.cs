@@ -337,7 +337,7 @@ namespace Caldafen.ImageProcess
     }
     private void itmCopyImageToClipboard_Click ([In] object sender, [In] System.EventArgs e)
     {
-      Clipboard.SetDataObject (i3dImage.Draw2Bitmap());
+      Clipboard.SetImage (i3dImage.Draw2Bitmap());
       return;
     }
     private void vwpViewPort_OnViewPortChanged ([In] Environment3DMap environmentMap)

@@ -299,7 +299,7 @@ namespace Caldafen.ImageProcess {
 		}
 		private void itmCopyImageToClipboard_Click( [In] Object sender, [In] EventArgs e ) {
 			Size drawSize_ = this.cntMain.ContentPanel.Size;
-			System.Windows.Forms.Clipboard.SetDataObject( this.MakeBitmap( drawSize_ ) );
+			System.Windows.Forms.Clipboard.SetImage( this.MakeBitmap( drawSize_ ) );
 		}
 
 		private void itmBackColor_Click( [In] Object sender, [In] EventArgs e ) {
