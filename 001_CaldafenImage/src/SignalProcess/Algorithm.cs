@@ -295,8 +295,12 @@ namespace Caldafen.SignalProcess
         static double Bilinear(SimpleImage image, double x, double y)
         {
             Size size = image.PixelSize;
-            if (x < 0 || y < 0 || x > size.Width - 1 || y > size.Height - 1)
+            // A point on an edge but for rounding is inside.
+            const double edge = 1e-9;
+            if (x < -edge || y < -edge || x > size.Width - 1 + edge || y > size.Height - 1 + edge)
                 return 0;
+            x = Math.Min(Math.Max(x, 0), size.Width - 1);
+            y = Math.Min(Math.Max(y, 0), size.Height - 1);
             int x0 = (int)x, y0 = (int)y;
             double fx = x - x0, fy = y - y0;
             return (At(image, x0, y0) * (1 - fx) + At(image, x0 + 1, y0) * fx) * (1 - fy)
