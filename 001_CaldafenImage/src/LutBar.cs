@@ -94,11 +94,11 @@ namespace Caldafen.Image
         {
             base.OnPaint(e);
             Graphics g = e.Graphics;
-            int barWidth = Width / 3;
+            int barWidth = Math.Min(Width / 3, 40);
             for (int y = margin; y <= Height - margin; ++y)
             {
                 int index = ColorTable.IndexOf(table_.Length, thresholds_, YToValue(y));
-                using (Pen pen = new Pen(Enabled ? table_[index] : SystemColors.Control))
+                using (Pen pen = new Pen(table_[index]))
                     g.DrawLine(pen, 0, y, barWidth, y);
             }
             DrawThreshold(g, thresholds_.Lower, barWidth);
@@ -138,12 +138,6 @@ namespace Caldafen.Image
         {
             base.OnMouseUp(e);
             dragged_ = 0;
-        }
-
-        protected override void OnEnabledChanged(EventArgs e)
-        {
-            base.OnEnabledChanged(e);
-            Invalidate();
         }
     }
 }

@@ -53,8 +53,9 @@ namespace Caldafen.SignalProcess
         }
 
         /// <summary>
-        /// Extends the image by mirroring it at its edges, again and again, to sides that are the
-        /// powers of two at least twice its own; the image stays at the top left.
+        /// Extends the image by mirroring it at its edges to sides that are the powers of two at
+        /// least twice its own; the image stays at the top left, and the extension runs back to it
+        /// from the far side, so that the periodic image has no steps.
         /// </summary>
         public static SimpleImage ExtendByMirrorQuadruple([In] SimpleImage image)
         {
@@ -63,9 +64,9 @@ namespace Caldafen.SignalProcess
             SimpleImage result = new SimpleImage(extended);
             for (int y = 0; y < extended.Height; ++y)
             {
-                int sy = Mirror(y, size.Height);
+                int sy = Mirror(Math.Min(y, extended.Height - y), size.Height);
                 for (int x = 0; x < extended.Width; ++x)
-                    result.Data[y * extended.Width + x] = image.Data[sy * size.Width + Mirror(x, size.Width)];
+                    result.Data[y * extended.Width + x] = image.Data[sy * size.Width + Mirror(Math.Min(x, extended.Width - x), size.Width)];
             }
             return result;
         }
