@@ -1,6 +1,4 @@
 using System.Drawing;
-using System.Windows.Forms;
-using Caldafen.Common;
 
 namespace Caldafen.ImageProcess
 {
@@ -8,13 +6,10 @@ namespace Caldafen.ImageProcess
     /// A class that memorizes the setting for LineProfileView. Colours are ARGB values, the graph
     /// opacity a percentage.
     /// </summary>
-    public class LineProfileViewConfig : Config
+    public class LineProfileViewConfig : ViewConfig
     {
         #region private members
 
-        private Size windowSize;
-        private FormWindowState windowState;
-        private ToolStripConfig[] toolStripConfigList;
         private int backColor;
         private int graphColor;
         private int gridColor;
@@ -29,11 +24,8 @@ namespace Caldafen.ImageProcess
         /// Constructor.
         /// </summary>
         public LineProfileViewConfig()
-            : base()
+            : base(new Size(500, 450), new Size(450, 350), PrivateDefault.toolStripCount)
         {
-            windowSize = PrivateDefault.windowSize;
-            windowState = FormWindowState.Normal;
-            toolStripConfigList = new ToolStripConfig[PrivateDefault.toolStripCount];
             backColor = Color.White.ToArgb();
             graphColor = Color.Blue.ToArgb();
             gridColor = Color.Gray.ToArgb();
@@ -41,24 +33,6 @@ namespace Caldafen.ImageProcess
             axesLabelColor = Color.Black.ToArgb();
             cursorColor = Color.Red.ToArgb();
             graphOpacity = PrivateDefault.maximumOpacity;
-        }
-
-        public Size WindowSize
-        {
-            get { return windowSize; }
-            set { windowSize = value; }
-        }
-
-        public FormWindowState WindowState
-        {
-            get { return windowState; }
-            set { windowState = value; }
-        }
-
-        public ToolStripConfig[] ToolStripConfigList
-        {
-            get { return toolStripConfigList; }
-            set { toolStripConfigList = value; }
         }
 
         public int BackColor
@@ -108,14 +82,7 @@ namespace Caldafen.ImageProcess
         /// </summary>
         public override void Fix()
         {
-            if (windowSize.Width < PrivateDefault.minimumSize.Width || windowSize.Height < PrivateDefault.minimumSize.Height)
-            {
-                windowSize = PrivateDefault.windowSize;
-            }
-            if (!General.IsEnumMember(typeof(FormWindowState), (int)windowState) || windowState == FormWindowState.Minimized)
-            {
-                windowState = FormWindowState.Normal;
-            }
+            base.Fix();
             if (graphOpacity < 0 || graphOpacity > PrivateDefault.maximumOpacity)
             {
                 graphOpacity = PrivateDefault.maximumOpacity;
@@ -134,8 +101,6 @@ namespace Caldafen.ImageProcess
             /// </summary>
             public const int toolStripCount = 4;
             public const int maximumOpacity = 100;
-            public static readonly Size windowSize = new Size(500, 450);
-            public static readonly Size minimumSize = new Size(450, 350);
         }
 
         #endregion
