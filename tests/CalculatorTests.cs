@@ -173,13 +173,19 @@ namespace Caldafen.Tests
         {
             Expression.Text = "12+34";
             Expression.Select(0, 2);
-            Ui.Click(calc, "itmCut_Click");
+            // What a right-click sends (WM_CONTEXTMENU) opens the program's menu: Mono's own text
+            // box menu, kept in this field, would win over it (and wait in its own loop).
+            Assert.Null(Ui.Get<ContextMenu>(Expression, "context_menu"));
+            Ui.Call(Expression, "WndProc", Message.Create(Expression.Handle, 0x7B, Expression.Handle, IntPtr.Zero));
+            ContextMenuStrip menu = Ui.Get<ContextMenuStrip>(calc, "mnuExpression");
+            Assert.True(menu.Visible);
+            menu.Items["itmCut"].PerformClick();
             Assert.Equal("+34", Expression.Text);
             Expression.Select(3, 0);
-            Ui.Click(calc, "itmPaste_Click");
+            menu.Items["itmPaste"].PerformClick();
             Assert.Equal("+3412", Expression.Text);
             Expression.Select(0, 3);
-            Ui.Click(calc, "itmCopy_Click");
+            menu.Items["itmCopy"].PerformClick();
             Assert.Equal("+34", Clipboard.GetText());
         }
 

@@ -1059,6 +1059,7 @@ namespace Caldafen.Application
                 this.imbR.AllowDrop = true;
 
                 this.txtExpression.AllowDrop = true;
+                this.txtExpression.ContextMenu = null; // Mono's own text box menu would win over mnuExpression.
                 this.txtExpression.ContextMenuStrip = mnuExpression;
 
                 this.imbAnswer.ContextMenuStrip = mnuAnswer;
