@@ -86,6 +86,12 @@ namespace Caldafen.Tests
         [Fact]
         public void FovZoomsAndMovePans()
         {
+            // Once shown, the strip's buttons sit one after another, where clicks reach them.
+            System.Windows.Forms.Application.DoEvents();
+            ToolStripItemCollection buttons = Ui.Get<ToolStrip>(view, "tolMain").Items;
+            for (int i = 1; i < buttons.Count; ++i)
+                Assert.True(buttons[i].Bounds.Left >= buttons[i - 1].Bounds.Right, buttons[i].Name);
+
             Ui.Click(view, "btnIncreaseFov_Click");
             Ui.Click(view, "btnIncreaseFov_Click");
             Assert.Equal(MagnificationRatio.x4, Display.Magnification);
@@ -158,19 +164,10 @@ namespace Caldafen.Tests
             Assert.Equal("PrintPreviewDialog", shown);
         }
 
-        /// <summary>
-        /// The default printer, cups-pdf as .ci/run sets it up, writes a PDF into ~/PDF.
-        /// </summary>
         [Fact]
         public void PrintWritesThroughThePrinter()
         {
-            string folder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-            int before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Length : 0;
-            Ui.Modal(() => Ui.Click(view, "itmPrint_Click"), f => Ui.Find<Button>(f).First(b => b.Text.Contains("OK") || b.Text.Contains("Print")).PerformClick());
-            DateTime end = DateTime.Now.AddSeconds(30);
-            while ((!Directory.Exists(folder) || Directory.GetFiles(folder, "*.pdf").Length == before) && DateTime.Now < end)
-                System.Threading.Thread.Sleep(200);
-            Assert.Equal(before + 1, Directory.GetFiles(folder, "*.pdf").Length);
+            Assert.StartsWith("%PDF", Ui.Printed(() => Ui.Click(view, "itmPrint_Click")));
         }
 
         [Fact]

@@ -136,6 +136,24 @@ namespace Caldafen.Tests
             Assert.True(condition());
         }
 
+        /// <summary>
+        /// Runs the print action, pressing OK in the print dialog, and waits for the default
+        /// printer (cups-pdf, as .ci/run sets it up) to write the new PDF into ~/PDF; returns its
+        /// bytes as text.
+        /// </summary>
+        public static string Printed(Action print)
+        {
+            string folder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            int before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Length : 0;
+            Modal(print, f => Find<Button>(f).First(b => b.Text.Contains("OK") || b.Text.Contains("Print")).PerformClick());
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while ((!Directory.Exists(folder) || Directory.GetFiles(folder, "*.pdf").Length == before) && DateTime.Now < end)
+                System.Threading.Thread.Sleep(200);
+            string[] pdfs = Directory.GetFiles(folder, "*.pdf");
+            Assert.Equal(before + 1, pdfs.Length);
+            return File.ReadAllText(pdfs.OrderBy(File.GetLastWriteTime).Last());
+        }
+
         public static string TempFile(string extension)
         {
             return Path.Combine(Path.GetTempPath(), "caldafen-" + Guid.NewGuid().ToString("N") + extension);

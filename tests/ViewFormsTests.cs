@@ -61,7 +61,7 @@ namespace Caldafen.Tests
         }
 
         [Fact]
-        public void AreaStatisticsSaveAndPreviewTheTable()
+        public void AreaStatisticsSavePreviewAndPrintTheTable()
         {
             using (AreaStatisticsView view = OpenStatistics())
             {
@@ -72,9 +72,12 @@ namespace Caldafen.Tests
                 Assert.StartsWith("No.,Sum,Pixels,Average", lines[0]);
                 Assert.StartsWith("2,225,3,75,", lines[2]);
 
+                // The preview renders its pages before it is closed.
                 string shown = null;
-                Ui.Modal(() => Ui.Click(view, "itmPrintPreview_Click"), f => { shown = f.GetType().Name; f.Close(); });
+                Ui.Modal(() => Ui.Click(view, "itmPrintPreview_Click"), f => { shown = f.GetType().Name; System.Windows.Forms.Application.DoEvents(); f.Close(); });
                 Assert.Equal("PrintPreviewDialog", shown);
+                // Print after the preview reaches the printer, and the table's text is on the page.
+                Assert.Contains("/FontDescriptor", Ui.Printed(() => Ui.Click(view, "itmPrint_Click")));
             }
         }
 
@@ -125,6 +128,8 @@ namespace Caldafen.Tests
                 Assert.Equal(1, selected.Last());
                 NumericUpDown cursor = Ui.Get<NumericUpDownForToolStrip>(view, "numCursor").NumericControl;
                 Assert.Equal(47, cursor.Maximum);
+                // Beside its arrows the box has room for its values.
+                Assert.True(cursor.Width - SystemInformation.VerticalScrollBarWidth >= TextRenderer.MeasureText("47", cursor.Font).Width);
                 cursor.Value = 20;
 
                 Control panel = Ui.Get<ToolStripContainer>(view, "cntMain").ContentPanel;

@@ -71,7 +71,9 @@ namespace Caldafen.Image
 
         public NumericUpDownForToolStrip()
         {
-            host_ = new ToolStripControlHost(new NumericUpDown());
+            // Mono sizes the hosted box to its preferred width, which shows only the arrows; a
+            // minimum width holds and shows the value.
+            host_ = new ToolStripControlHost(new NumericUpDown { MinimumSize = new Size(60, 0) });
         }
 
         public NumericUpDown NumericControl

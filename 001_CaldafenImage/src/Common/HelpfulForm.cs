@@ -92,11 +92,14 @@ namespace Caldafen.Common
 
         public void PrintPreview()
         {
+            // Mono's preview leaves its own controller on the document; Print needs the one before.
+            PrintController controller = printDocument_.PrintController;
             using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
                 dialog.Document = printDocument_;
                 dialog.ShowDialog(this);
             }
+            printDocument_.PrintController = controller;
         }
 
         public void Print()
@@ -112,7 +115,8 @@ namespace Caldafen.Common
         /// <summary>
         /// Lays out anew the panels that hold the strips and fixes their height: Mono sizes a
         /// panel to its first row of strips until it is laid out from no height, and its
-        /// container lays out an auto-sized panel at that first height again.
+        /// container lays out an auto-sized panel at that first height again. Each strip is laid
+        /// out anew too: Mono leaves its items where its overflow had put them.
         /// </summary>
         protected override void OnShown(EventArgs e)
         {
@@ -129,6 +133,8 @@ namespace Caldafen.Common
                     panel.AutoSize = false;
                     panel.Parent.PerformLayout();
                 }
+                if (config != null)
+                    config.Strip.PerformLayout();
             }
         }
 
@@ -172,9 +178,13 @@ namespace Caldafen.Common
 
         /// <summary>
         /// The headers, then the rows from printRow_ on, as many as fit; true while rows remain.
+        /// Drawn in points, the margins' hundredths of an inch turned to them: Mono's printing
+        /// places text in points whatever the page unit.
         /// </summary>
-        bool PrintTable(Graphics g, Rectangle margins, DataGridView table)
+        bool PrintTable(Graphics g, Rectangle bounds, DataGridView table)
         {
+            g.PageUnit = GraphicsUnit.Point;
+            RectangleF margins = new RectangleF(bounds.X * 0.72f, bounds.Y * 0.72f, bounds.Width * 0.72f, bounds.Height * 0.72f);
             int columns = table.Columns.Count;
             float cellWidth = margins.Width / (float)Math.Max(columns, 1);
             float lineHeight = table.Font.GetHeight(g) + 4;
