@@ -151,7 +151,10 @@ namespace Caldafen.Tests
                 System.Threading.Thread.Sleep(200);
             string[] pdfs = Directory.GetFiles(folder, "*.pdf");
             Assert.Equal(before + 1, pdfs.Length);
-            return File.ReadAllText(pdfs.OrderBy(File.GetLastWriteTime).Last());
+            // The file is whole once its end marker is written.
+            string pdf = pdfs.OrderBy(File.GetLastWriteTime).Last();
+            WaitFor(() => File.ReadAllText(pdf).Contains("%%EOF"));
+            return File.ReadAllText(pdf);
         }
 
         public static string TempFile(string extension)
