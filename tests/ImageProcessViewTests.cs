@@ -167,7 +167,7 @@ namespace Caldafen.Tests
         [Fact]
         public void PrintWritesThroughThePrinter()
         {
-            Assert.StartsWith("%PDF", Ui.Printed(() => Ui.Click(view, "itmPrint_Click")));
+            Assert.StartsWith("%PDF", File.ReadAllText(Ui.Printed(() => Ui.Click(view, "itmPrint_Click"))));
         }
 
         [Fact]

@@ -139,7 +139,7 @@ namespace Caldafen.Tests
         /// <summary>
         /// Runs the print action, pressing OK in the print dialog, and waits for the default
         /// printer (cups-pdf, as .ci/run sets it up) to write the new PDF into ~/PDF; returns its
-        /// bytes as text.
+        /// path.
         /// </summary>
         public static string Printed(Action print)
         {
@@ -154,7 +154,7 @@ namespace Caldafen.Tests
             // The file is whole once its end marker is written.
             string pdf = pdfs.OrderBy(File.GetLastWriteTime).Last();
             WaitFor(() => File.ReadAllText(pdf).Contains("%%EOF"));
-            return File.ReadAllText(pdf);
+            return pdf;
         }
 
         public static string TempFile(string extension)

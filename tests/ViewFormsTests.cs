@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -33,11 +34,11 @@ namespace Caldafen.Tests
             return Convert.ToString(grid[column, row].Value);
         }
 
-        AreaStatisticsView OpenStatistics()
+        AreaStatisticsView OpenStatistics(params Rectangle[] more)
         {
             // Corner to corner, both included: 2 x 2 pixels at the origin, then 3 x 1 at (10, 1).
             Rectangle[] aois = { new Rectangle(0, 0, 1, 1), new Rectangle(10, 1, 2, 0) };
-            return Show(new AreaStatisticsView(image, aois, selected.Add));
+            return Show(new AreaStatisticsView(image, aois.Concat(more).ToArray(), selected.Add));
         }
 
         [Fact]
@@ -63,12 +64,13 @@ namespace Caldafen.Tests
         [Fact]
         public void AreaStatisticsSavePreviewAndPrintTheTable()
         {
-            using (AreaStatisticsView view = OpenStatistics())
+            // The whole image too: its sum 4717056 is written with an exponent.
+            using (AreaStatisticsView view = OpenStatistics(new Rectangle(0, 0, 63, 47)))
             {
                 string path = Ui.TempFile(".csv");
                 Ui.Modal(() => Ui.Click(view, "itmSaveAsCsvFile_Click"), f => Ui.ChooseFile(f, path));
                 string[] lines = File.ReadAllLines(path);
-                Assert.Equal(3, lines.Length);
+                Assert.Equal(4, lines.Length);
                 Assert.StartsWith("No.,Sum,Pixels,Average", lines[0]);
                 Assert.StartsWith("2,225,3,75,", lines[2]);
 
@@ -76,8 +78,19 @@ namespace Caldafen.Tests
                 string shown = null;
                 Ui.Modal(() => Ui.Click(view, "itmPrintPreview_Click"), f => { shown = f.GetType().Name; System.Windows.Forms.Application.DoEvents(); f.Close(); });
                 Assert.Equal("PrintPreviewDialog", shown);
-                // Print after the preview reaches the printer, and the table's text is on the page.
-                Assert.Contains("/FontDescriptor", Ui.Printed(() => Ui.Click(view, "itmPrint_Click")));
+                // Print after the preview reaches the printer, and each header and value is on the page whole.
+                string pdf = Ui.Printed(() => Ui.Click(view, "itmPrint_Click"));
+                ProcessStartInfo start = new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
+                string text;
+                using (Process pdftotext = Process.Start(start))
+                {
+                    text = pdftotext.StandardOutput.ReadToEnd();
+                    pdftotext.WaitForExit();
+                }
+                Assert.Contains("P. Variance", text);
+                Assert.Contains("Min Vaule", text);
+                Assert.Contains("Max Value", text);
+                Assert.Contains("4.7171e+06", text);
             }
         }
 

@@ -186,13 +186,24 @@ namespace Caldafen.Common
             g.PageUnit = GraphicsUnit.Point;
             RectangleF margins = new RectangleF(bounds.X * 0.72f, bounds.Y * 0.72f, bounds.Width * 0.72f, bounds.Height * 0.72f);
             int columns = table.Columns.Count;
-            float cellWidth = margins.Width / (float)Math.Max(columns, 1);
             float lineHeight = table.Font.GetHeight(g) + 4;
             float y = margins.Top;
+            // Each column as wide as its widest text as drawn, the widths scaled together to fill the margins.
+            float[] lefts = new float[columns + 1];
             using (Font bold = new Font(table.Font, FontStyle.Bold))
             {
                 for (int c = 0; c < columns; ++c)
-                    PrintCell(g, table.Columns[c].HeaderText, bold, margins.Left + c * cellWidth, y, cellWidth, lineHeight);
+                {
+                    float width = g.MeasureString(table.Columns[c].HeaderText, bold).Width;
+                    foreach (DataGridViewRow row in table.Rows)
+                        width = Math.Max(width, g.MeasureString(Convert.ToString(row.Cells[c].Value), table.Font).Width);
+                    lefts[c + 1] = lefts[c] + width;
+                }
+                float scale = margins.Width / Math.Max(lefts[columns], 1);
+                for (int c = 0; c <= columns; ++c)
+                    lefts[c] = margins.Left + lefts[c] * scale;
+                for (int c = 0; c < columns; ++c)
+                    PrintCell(g, table.Columns[c].HeaderText, bold, lefts[c], y, lefts[c + 1] - lefts[c], lineHeight);
             }
             y += lineHeight;
 
@@ -202,7 +213,7 @@ namespace Caldafen.Common
                 if (row.IsNewRow)
                     continue;
                 for (int c = 0; c < columns; ++c)
-                    PrintCell(g, Convert.ToString(row.Cells[c].Value), table.Font, margins.Left + c * cellWidth, y, cellWidth, lineHeight);
+                    PrintCell(g, Convert.ToString(row.Cells[c].Value), table.Font, lefts[c], y, lefts[c + 1] - lefts[c], lineHeight);
                 y += lineHeight;
             }
             return printRow_ < table.Rows.Count;
