@@ -171,6 +171,22 @@ namespace Caldafen.Tests
         }
 
         [Fact]
+        public void PrintPreviewAfterAPrintShowsThePageAndPrintsNothing()
+        {
+            Ui.Printed(() => Ui.Click(view, "itmPrint_Click"));
+            int pdfs = Ui.PdfCount();
+            Bitmap shot = null;
+            Ui.Modal(() => Ui.Click(view, "itmPrintPreview_Click"), f => { shot = Ui.PreviewShot(f); f.Close(); });
+            using (shot)
+            {
+                // The paper is white on the control's grey.
+                Assert.Contains(Enumerable.Range(0, shot.Width * shot.Height), i => shot.GetPixel(i % shot.Width, i / shot.Width).ToArgb() == Color.White.ToArgb());
+            }
+            System.Threading.Thread.Sleep(3000);
+            Assert.Equal(pdfs, Ui.PdfCount());
+        }
+
+        [Fact]
         public void UndoRedoAndResetMoveThroughTheHistory()
         {
             Ui.Click(view, "itmNoiseReduction3_Click");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -143,18 +144,39 @@ namespace Caldafen.Tests
         /// </summary>
         public static string Printed(Action print)
         {
-            string folder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-            int before = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.pdf").Length : 0;
+            int before = PdfCount();
             Modal(print, f => Find<Button>(f).First(b => b.Text.Contains("OK") || b.Text.Contains("Print")).PerformClick());
             DateTime end = DateTime.Now.AddSeconds(30);
-            while ((!Directory.Exists(folder) || Directory.GetFiles(folder, "*.pdf").Length == before) && DateTime.Now < end)
+            while (PdfCount() == before && DateTime.Now < end)
                 System.Threading.Thread.Sleep(200);
-            string[] pdfs = Directory.GetFiles(folder, "*.pdf");
+            string[] pdfs = Directory.GetFiles(pdfFolder, "*.pdf");
             Assert.Equal(before + 1, pdfs.Length);
             // The file is whole once its end marker is written.
             string pdf = pdfs.OrderBy(File.GetLastWriteTime).Last();
             WaitFor(() => File.ReadAllText(pdf).Contains("%%EOF"));
             return pdf;
+        }
+
+        static readonly string pdfFolder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+
+        /// <summary>
+        /// The PDFs that the printer has written so far.
+        /// </summary>
+        public static int PdfCount()
+        {
+            return Directory.Exists(pdfFolder) ? Directory.GetFiles(pdfFolder, "*.pdf").Length : 0;
+        }
+
+        /// <summary>
+        /// The top left of a print preview dialog's pages as its control draws them at 100 %.
+        /// </summary>
+        public static Bitmap PreviewShot(Form dialog)
+        {
+            PrintPreviewControl preview = Find<PrintPreviewControl>(dialog).First();
+            preview.Zoom = 1;
+            Bitmap shot = new Bitmap(preview.Width, preview.Height);
+            preview.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
+            return shot;
         }
 
         public static string TempFile(string extension)

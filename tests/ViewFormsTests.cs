@@ -74,10 +74,18 @@ namespace Caldafen.Tests
                 Assert.StartsWith("No.,Sum,Pixels,Average", lines[0]);
                 Assert.StartsWith("2,225,3,75,", lines[2]);
 
-                // The preview renders its pages before it is closed.
                 string shown = null;
-                Ui.Modal(() => Ui.Click(view, "itmPrintPreview_Click"), f => { shown = f.GetType().Name; System.Windows.Forms.Application.DoEvents(); f.Close(); });
+                Bitmap shot = null;
+                Ui.Modal(() => Ui.Click(view, "itmPrintPreview_Click"), f => { shown = f.GetType().Name; shot = Ui.PreviewShot(f); f.Close(); });
                 Assert.Equal("PrintPreviewDialog", shown);
+                using (shot)
+                {
+                    // The header lies between the table's first two lines across; its cells' lines are dark all down it, its text only in part.
+                    Func<int, int, bool> dark = (x, y) => shot.GetPixel(x, y).R < 128;
+                    int[] across = Enumerable.Range(0, shot.Height).Where(y => Enumerable.Range(0, shot.Width).Count(x => dark(x, y)) > shot.Width / 4).ToArray();
+                    int top = across[0] + 1, bottom = across.First(y => y > top + 1);
+                    Assert.Contains(Enumerable.Range(0, shot.Width), x => Enumerable.Range(top, bottom - top).Count(y => dark(x, y)) % (bottom - top) > 0);
+                }
                 // Print after the preview reaches the printer, and each header and value is on the page whole.
                 string pdf = Ui.Printed(() => Ui.Click(view, "itmPrint_Click"));
                 ProcessStartInfo start = new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };

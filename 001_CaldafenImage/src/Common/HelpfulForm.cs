@@ -35,6 +35,9 @@ namespace Caldafen.Common
         // The next table row to print, across pages.
         int printRow_;
 
+        // True while the form's own preview dialog is open.
+        bool previewing_;
+
         /// <summary>
         /// Raised for each page in bitmap mode, the default; the handler sets PrintImage.
         /// </summary>
@@ -97,19 +100,24 @@ namespace Caldafen.Common
             using (PrintPreviewDialog dialog = new PrintPreviewDialog())
             {
                 dialog.Document = printDocument_;
+                previewing_ = true;
                 dialog.ShowDialog(this);
+                previewing_ = false;
             }
             printDocument_.PrintController = controller;
         }
 
         public void Print()
         {
+            // Mono's print dialog leaves the printer's controller on the document; the preview needs the one before.
+            PrintController controller = printDocument_.PrintController;
             using (PrintDialog dialog = new PrintDialog())
             {
                 dialog.Document = printDocument_;
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     printDocument_.Print();
             }
+            printDocument_.PrintController = controller;
         }
 
         /// <summary>
@@ -178,13 +186,17 @@ namespace Caldafen.Common
 
         /// <summary>
         /// The headers, then the rows from printRow_ on, as many as fit; true while rows remain.
-        /// Drawn in points, the margins' hundredths of an inch turned to them: Mono's printing
-        /// places text in points whatever the page unit.
+        /// The printer's page is drawn in points, the margins' hundredths of an inch turned to them:
+        /// Mono's printing places text in points whatever the page unit. The preview's page, a
+        /// bitmap, keeps its own unit, in which the margins are given: under points Mono clips
+        /// away the text drawn on a bitmap.
         /// </summary>
         bool PrintTable(Graphics g, Rectangle bounds, DataGridView table)
         {
-            g.PageUnit = GraphicsUnit.Point;
-            RectangleF margins = new RectangleF(bounds.X * 0.72f, bounds.Y * 0.72f, bounds.Width * 0.72f, bounds.Height * 0.72f);
+            float perHundredth = previewing_ ? 1 : 0.72f;
+            if (!previewing_)
+                g.PageUnit = GraphicsUnit.Point;
+            RectangleF margins = new RectangleF(bounds.X * perHundredth, bounds.Y * perHundredth, bounds.Width * perHundredth, bounds.Height * perHundredth);
             int columns = table.Columns.Count;
             float lineHeight = table.Font.GetHeight(g) + 4;
             float y = margins.Top;
