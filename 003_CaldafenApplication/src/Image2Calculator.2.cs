@@ -235,6 +235,7 @@ namespace Caldafen.Application
             Size pixelSize = answerImage.PixelSize;
             bitmap = imbAnswer.MakeBitmap(pixelSize);
             Variety.SaveAsImageFile(bitmap);
+            bitmap.Dispose();
         }
 
         /// <summary>
@@ -250,6 +251,7 @@ namespace Caldafen.Application
             Size pixelSize = imbRgbComposition.ImageColorSize;
             bitmap = imbRgbComposition.MakeBitmap(pixelSize);
             Variety.SaveAsImageFile(bitmap);
+            bitmap.Dispose();
         }
     }
 }

@@ -39,8 +39,13 @@ namespace Caldafen.Application
                     manualPath = Path.Combine(executingPath, enManualFileName);
                 }
                 // Process.Start opens the manual with the program associated with its file type; a
-                // missing file or association ends in the error message below.
-                Process.Start(manualPath);
+                // missing file or association ends in the error message below. The returned
+                // process object, if any, is only released; the viewer keeps running.
+                Process process = Process.Start(manualPath);
+                if (process != null)
+                {
+                    process.Dispose();
+                }
             }
             catch (System.ComponentModel.Win32Exception ex)
             {

@@ -28,13 +28,13 @@ namespace Caldafen.Application
             oldCursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
             // The pixel count comes from the answer image; the composite buffer is indexed with
-            // the same count, so it must be at least that large.
+            // the same count, so a composite of another size is made anew at the answer's size.
             var imageSize = answerImage.PixelSize;
             width = imageSize.Width;
             height = imageSize.Height;
             n = width * height;
             /*RGB合成画像無ければ*/
-            if (imbRgbComposition.ImageColor == null)
+            if (imbRgbComposition.ImageColor == null || imbRgbComposition.ImageColorSize != imageSize)
             {
                 imbRgbComposition.ImageColorSize = imageSize;
                 imbRgbComposition.ImageColor =new Color[n];
@@ -85,7 +85,7 @@ namespace Caldafen.Application
             height = imageSize.Height;
             n = width * height;
             /*RGB合成画像無ければ*/
-            if (imbRgbComposition.ImageColor == null)
+            if (imbRgbComposition.ImageColor == null || imbRgbComposition.ImageColorSize != imageSize)
             {
                 imbRgbComposition.ImageColorSize = imageSize;
                 imbRgbComposition.ImageColor = new Color[n];
@@ -128,7 +128,7 @@ namespace Caldafen.Application
             height = imageSize.Height;
             n = width * height;
             /*RGB合成画像無ければ*/
-            if (imbRgbComposition.ImageColor == null)
+            if (imbRgbComposition.ImageColor == null || imbRgbComposition.ImageColorSize != imageSize)
             {
                 imbRgbComposition.ImageColorSize = imageSize;
                 imbRgbComposition.ImageColor = new Color[n];
