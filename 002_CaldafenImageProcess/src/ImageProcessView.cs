@@ -522,6 +522,7 @@ namespace Caldafen.ImageProcess
             Bitmap bmp = imdImage.MakeSourceSizeBitmap();
             
             Variety.SaveAsImageFile(bmp);
+            bmp.Dispose();
         }
 
         /// <summary>
@@ -1632,8 +1633,8 @@ namespace Caldafen.ImageProcess
             warningIcon = new Bitmap(length, length);
             infoIcon = new Bitmap(length, length);
 
-            // These Graphics objects are not disposed here; the bitmaps keep the drawn icons for
-            // the form's lifetime.
+            // The bitmaps keep the drawn icons for the form's lifetime; each Graphics is released
+            // once its icon is drawn.
             Graphics errorGraphics = Graphics.FromImage(errorIcon);
             Rectangle errorRect = new Rectangle(0, 0, length, length);
             errorGraphics.DrawIcon(SystemIcons.Error, errorRect);
@@ -1643,6 +1644,9 @@ namespace Caldafen.ImageProcess
             Graphics infoGraphics = Graphics.FromImage(infoIcon);
             Rectangle infoRect = new Rectangle(0, 0, length, length);
             infoGraphics.DrawIcon(SystemIcons.Information, infoRect);
+            errorGraphics.Dispose();
+            warningGraphics.Dispose();
+            infoGraphics.Dispose();
         }
 
         #region protected Methods : InitializeComponent
@@ -1683,6 +1687,13 @@ namespace Caldafen.ImageProcess
             if (components != null)
             {
                 components.Dispose();
+            }
+            // The status icons are made together at the end of the constructor.
+            if (errorIcon != null)
+            {
+                errorIcon.Dispose();
+                warningIcon.Dispose();
+                infoIcon.Dispose();
             }
         }
 

@@ -511,9 +511,6 @@ namespace Caldafen.ImageProcess
         this.sepPrint,
         this.itmExit});
       this.itmFile.Name = "itmFile";
-      this.itmFile.ShortcutKeys = (
-        (System.Windows.Forms.Keys)(
-        System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.P));
       this.itmFile.Size = new System.Drawing.Size(37, 20);
       this.itmFile.Text = "&File";
       //

@@ -188,6 +188,7 @@ namespace Caldafen.ImageProcess {
 
 			Point p = new Point( 0, 0 );
 			g.DrawImageUnscaled( bitmap_, p );
+			bitmap_.Dispose();
 		}
 		/// <summary>
 		/// Only one LOI button is checked at a time; the listeners receive the zero-based index of
@@ -250,7 +251,9 @@ namespace Caldafen.ImageProcess {
 
 		private void itmSaveAsImageFile_Click( [In] Object sender, [In] EventArgs e ) {
 			Size drawSize_ = this.cntMain.ContentPanel.Size;
-			Caldafen.Image.Variety.SaveAsImageFile( this.MakeBitmap( drawSize_ ) );
+			Bitmap bitmap_ = this.MakeBitmap( drawSize_ );
+			Caldafen.Image.Variety.SaveAsImageFile( bitmap_ );
+			bitmap_.Dispose();
 		}
 		private void itmSaveAsCsvFile_Click( [In] Object sender, [In] EventArgs e ) {
 			String[] titleArray_;
@@ -636,6 +639,16 @@ namespace Caldafen.ImageProcess {
 				Single top_ = ( Single ) ( topValue_2_ - cursorSpace_.Height );
 				g.DrawString( currentCursor_, textFont_, cursorLabelColor_, right_, top_, farLeftFormat_ );
 			}
+			cursorLabelColor_.Dispose();
+			cursorPen_.Dispose();
+			axesLabelColor_.Dispose();
+			linePen_.Dispose();
+			gridPen_.Dispose();
+			markLabelColor_.Dispose();
+			centerCenterFormat_.Dispose();
+			nearRightFormat_.Dispose();
+			farLeftFormat_.Dispose();
+			g.Dispose();
 			return retValue;
 		}
 		private void PrintBitmapHandler( [In, Out] PrintBitmapEventArgs e ) {
