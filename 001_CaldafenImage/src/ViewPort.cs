@@ -418,6 +418,7 @@ namespace Caldafen.Image
             RangeD eyeZRange = new RangeD(dblEyeZ, 0.0);
 
             int farXPos = new DblToIntMap(eyeZRange, xFrustRange).ThickXToF(tan + dblEyeZ);
+            pen.Dispose();
             pen = new Pen(Color.Red);
 
             // Two red lines from the eye point at the left edge, mid-height, to the top and bottom
@@ -432,6 +433,8 @@ namespace Caldafen.Image
             Point g1 = new Point(10, yeye);
 
             giz.DrawLine(pen, g1, g0);
+            pen.Dispose();
+            penEyeLine.Dispose();
         }
 
         private void trkThresholdPlane_ValueChanged(object sender, System.EventArgs e)
