@@ -247,7 +247,7 @@ namespace Caldafen.Application
         {
             Bitmap bitmap = null;
             // The composite is saved at its own stored size, which was set from the answer image
-            // the first time a channel was filled.
+            // when a channel was last set at a new size.
             Size pixelSize = imbRgbComposition.ImageColorSize;
             bitmap = imbRgbComposition.MakeBitmap(pixelSize);
             Variety.SaveAsImageFile(bitmap);
