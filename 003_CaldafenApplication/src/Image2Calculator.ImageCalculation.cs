@@ -910,11 +910,11 @@ namespace Caldafen.Application
                     {
                         this.logWriter.Write(temp);
                     }
-                    this.logWriter.Write(',');
+                    this.logWriter.Write(comma);
                 }
 
                 this.logWriter.Write(this.txtAnswer.Text);
-                this.logWriter.Write(',');
+                this.logWriter.Write(comma);
                 // The formula goes last and is flattened with To1Line, so a multi-line formula
                 // stays on one log record. Any commas inside it are written as they are.
                 data = To1Line(txtExpression.Text);

@@ -332,12 +332,12 @@ namespace Caldafen.Application
       // Detect "(" and  ")".
       for (i = selectionStart; i < selectionStart + insertTextLength; i++)
       {
-        if (str[i] == '(')
+        if (str[i] == leftParenthesis)
         {
           leftParenthesisIndex = i;
           hasLeftParenthesys = true;
         }
-        if (str[i] == ')')
+        if (str[i] == rightParenthesis)
         {
           rightParenthesisIndex = i;
           hasRightParenthesys = true;
@@ -491,7 +491,7 @@ namespace Caldafen.Application
       for (i = 0; i < text.Length - 1; i++)
       {
         ch = text[i];
-        if (ch == '+' || ch == '-')
+        if (ch == plus || ch == minus)
         {
           iStart = i;
           j = i + 1;
@@ -502,7 +502,7 @@ namespace Caldafen.Application
           for (; j < text.Length - 1; j++)
           {
             ch = text[j];
-            if (ch != minus && ch != plus && ch != multiply && ch != '/')
+            if (ch != minus && ch != plus && ch != multiply && ch != div)
             {
               break;
             }
@@ -593,21 +593,21 @@ namespace Caldafen.Application
         ch = str[i];
         if (Char.IsWhiteSpace(ch))
         {
-          if (ch == ' ')
+          if (ch == space)
           {
-            sb.Append(' ');
+            sb.Append(space);
           }
-          else if (ch == '\t')
+          else if (ch == tab)
           {
-            sb.Append(' ');
+            sb.Append(space);
           }
-          else if (ch == '\r')
+          else if (ch == carriageReturn)
           {
 
           }
-          else if (ch == '\n')
+          else if (ch == newLine)
           {
-            sb.Append(' ');
+            sb.Append(space);
           }
         }
         else
@@ -678,11 +678,11 @@ namespace Caldafen.Application
 
       opType = OperatorType.unknown;
       ch = text[0];
-      if (ch == '+')
+      if (ch == plus)
       {
         opType = OperatorType.unaryPlus;
       }
-      else if (ch == '-')
+      else if (ch == minus)
       {
         opType = OperatorType.unaryMinus;
       }
@@ -744,7 +744,7 @@ namespace Caldafen.Application
             nPos = nLeftParenthesisCount;
             for (i = nPos; i < text.Length; i++)
             {
-              if (text[i] == '(')
+              if (text[i] == leftParenthesis)
               {
                 if (!hasparentheses)
                 {
@@ -753,7 +753,7 @@ namespace Caldafen.Application
                 }
                 nRightParenthesisIndex++;  // for Search matching parenthesys.
               }
-              else if (text[i] == ')' && hasparentheses)
+              else if (text[i] == rightParenthesis && hasparentheses)
               {
                 nRightParenthesisIndex--;  // Search matching parenthesys.
                 if (nRightParenthesisIndex == 0)
@@ -769,7 +769,7 @@ namespace Caldafen.Application
               throw new AoException("11: Unary operation's operand not found");
             }
             nCount = 0;
-            if (ch == '(')
+            if (ch == leftParenthesis)
             {
               nLength = 1;
               nCount = nRightPos - nLength - 1;
@@ -807,7 +807,7 @@ namespace Caldafen.Application
         nPos = nLeftParenthesisCount;
         for (i = nPos; i < text.Length; i++)
         {
-          if (text[i] == '(')
+          if (text[i] == leftParenthesis)
           {
             if (!hasparentheses)
             {
@@ -816,7 +816,7 @@ namespace Caldafen.Application
             }
             nRightParenthesisIndex++;  // for Search matching parenthesys.
           }
-          else if (text[i] == ')' && hasparentheses)
+          else if (text[i] == rightParenthesis && hasparentheses)
           {
             nRightParenthesisIndex--;  // Search matching parenthesys.
             if (nRightParenthesisIndex == 0)
@@ -850,7 +850,7 @@ namespace Caldafen.Application
 
                   for (i = nLeftParenthesisIndex + 1; i < nRightPos; i++)
                   {
-                    if (',' == text[i])    // search for arg2
+                    if (comma == text[i])    // search for arg2
                     {
                       hasComma = true;
                       nPosOfcomma = i;

@@ -486,9 +486,9 @@ namespace Caldafen.Application
 				{
 					t1 = expression[d];
 
-					if(char.IsDigit(t1) || t1 == '.') 
+					if(char.IsDigit(t1) || t1 == dot) 
 					{
-						if(t1 == '.')
+						if(t1 == dot)
 						{
 							if(f == 0)
 							{
@@ -504,7 +504,7 @@ namespace Caldafen.Application
 
 						j = d;
 					} 
-					else if(t1 == 'e' || t1 == char.ToUpper('e')) 
+					else if(t1 == exponent || t1 == char.ToUpper(exponent)) 
 					{
 						c = d+1;
 
@@ -517,7 +517,7 @@ namespace Caldafen.Application
 
 						// An exponent may carry one sign, but it must then be followed by at least
 						// one digit, which the next bounds check enforces.
-						if(expression[c]=='+' || expression[c]=='-')
+						if(expression[c]==plus || expression[c]==minus)
 						{
 							++c;
 						}
