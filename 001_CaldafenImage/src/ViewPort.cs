@@ -287,8 +287,8 @@ namespace Caldafen.Image
             int initAngle = 0;
             onlyViewUpdate = true;
 
-            decimal min = (decimal)initAngle;
-            decimal max = (decimal)initAngle;
+            decimal min = initAngle;
+            decimal max = initAngle;
             numX.Value = min;
             numY.Value = max;
             onlyViewUpdate = false;

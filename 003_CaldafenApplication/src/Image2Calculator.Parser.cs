@@ -174,7 +174,7 @@ namespace Caldafen.Application
 
 			// The loop ends only when a factor consumes the whole remainder; every error path
 			// throws instead of returning.
-			while(tmp != (string)null)
+			while(tmp != null)
 			{
 				tmp = ParseFactor(tmp, paramList, funcParamList);
 			}
@@ -433,7 +433,7 @@ namespace Caldafen.Application
 						FactorType t2 = FactorType.func1;
 						// The postfix increment pushes the first argument index and then moves i4
 						// on to the second argument's slot.
-						reversePolishNotation.Add((object)i4++);
+						reversePolishNotation.Add(i4++);
 
 						// Only atan2 and pow take two arguments; they push a second index and mark
 						// the factor as func2.
