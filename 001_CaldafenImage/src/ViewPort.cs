@@ -168,8 +168,8 @@ namespace Caldafen.Image
 
         private void timRotation_Tick(object sender, System.EventArgs e)
         {
-            double increaCondition = (double)numX.Increment;
-            double decreaCondition = (double)numY.Increment;
+            double xIncrement = (double)numX.Increment;
+            double yIncrement = (double)numY.Increment;
 
             RangeD yRotationRange = new RangeD
                     (
@@ -191,37 +191,33 @@ namespace Caldafen.Image
             // and right step numX; up and down step numY.
             if (btnRotation == btnLeft)
             {
-                double val = (double)numX.Value + increaCondition;
+                double val = (double)numX.Value + xIncrement;
 
                 // Each step is limited to the bounds the box itself carries. Assigning a decimal
                 // outside Minimum..Maximum to a NumericUpDown throws.
                 val = yRotationRange.Limit(val);
-                decimal max = (decimal)val;
-                numX.Value = max;
+                numX.Value = (decimal)val;
             }
             else if(btnRotation == btnRight)
             {
-                double val = (double)numX.Value - increaCondition;
+                double val = (double)numX.Value - xIncrement;
 
                 val = yRotationRange.Limit(val);
-                decimal min = (decimal)val;
-                numX.Value = min;
+                numX.Value = (decimal)val;
             }
             else if(btnRotation == btnUp)
             {
-                double val = (double)numY.Value + decreaCondition;
+                double val = (double)numY.Value + yIncrement;
 
                 val = xRotationRange.Limit(val);
-                decimal max = (decimal)val;
-                numY.Value = max;
+                numY.Value = (decimal)val;
             }
             else if(btnRotation == btnDown)
             {
-                double val = (double)numY.Value - decreaCondition;
+                double val = (double)numY.Value - yIncrement;
 
                 val = xRotationRange.Limit(val);
-                decimal min = (decimal)val;
-                numY.Value = min;
+                numY.Value = (decimal)val;
             }
 
             onlyViewUpdate = false;
@@ -287,10 +283,8 @@ namespace Caldafen.Image
             int initAngle = 0;
             onlyViewUpdate = true;
 
-            decimal min = initAngle;
-            decimal max = initAngle;
-            numX.Value = min;
-            numY.Value = max;
+            numX.Value = initAngle;
+            numY.Value = initAngle;
             onlyViewUpdate = false;
             ToMap();
             raise_OnViewPortChanged(environmentMap_);
