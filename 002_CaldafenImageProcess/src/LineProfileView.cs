@@ -272,17 +272,17 @@ namespace Caldafen.ImageProcess {
 			Int32 selectedLoi_ = this.GetSelectedLoi();
 			PointD[] profile_ = this.profiles[ selectedLoi_ ];
 			Int32 profileLength_ = profile_.Length;
-			Int32[] coorindateArray_ = new Int32[ profileLength_ ];
+			Int32[] coordinateArray_ = new Int32[ profileLength_ ];
 			Double[] intensityArray_ = new Double[ profileLength_ ];
 			{
 				Int32 i_;
 				for ( i_ = 0; i_ < profile_.Length; ++i_ ) {
 					// Coordinates are whole pixel positions, so the cast to Int32 loses nothing.
-					coorindateArray_[ i_ ] = ( Int32 ) profile_[ i_ ].X;
+					coordinateArray_[ i_ ] = ( Int32 ) profile_[ i_ ].X;
 					intensityArray_[ i_ ] = profile_[ i_ ].Y;
 				}
 			}
-			Object[] dataArray_ = new Object[] { coorindateArray_, intensityArray_ };
+			Object[] dataArray_ = new Object[] { coordinateArray_, intensityArray_ };
 			Caldafen.Common.General.SaveAsCsvFile( titleArray_, dataArray_ );
 		}
 
@@ -377,7 +377,7 @@ namespace Caldafen.ImageProcess {
 			// The cursor range runs from the first to the last coordinate of the selected profile,
 			// and the cursor is reset to the start whenever the selection changes.
 			RangeD valueRange_ = new RangeD( profile_[ 0 ].X, profile_[ profile_.Length - 1 ].X );
-			new Caldafen.Image.NumericUpDownFeature( valueRange_, 1, ViewFeature.decimapPlacesOfCursor ).Set( this.numCursor.NumericControl,
+			new Caldafen.Image.NumericUpDownFeature( valueRange_, 1, ViewFeature.decimalPlacesOfCursor ).Set( this.numCursor.NumericControl,
 				this.tipLineProfileView );
 			Decimal value_ = ( Decimal ) valueRange_.Lower;
 			this.numCursor.NumericControl.Value = value_;
@@ -1221,7 +1221,7 @@ namespace Caldafen.ImageProcess {
 
 		// Feature
 		private abstract class ViewFeature {
-			public const Int32 decimapPlacesOfCursor = 0;
+			public const Int32 decimalPlacesOfCursor = 0;
 			public const Int32 incrementOfCursor = 1;
 		}
 	}
