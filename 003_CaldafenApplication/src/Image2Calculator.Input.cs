@@ -16,9 +16,9 @@ namespace Caldafen.Application
     {
       System.Drawing.Bitmap bmp = null;
       Caldafen.Common.AoException excp = null;
-      Cursor currentCoursor = null;
+      Cursor currentCursor = null;
 
-      currentCoursor = Cursor.Current;
+      currentCursor = Cursor.Current;
       Cursor.Current = Cursors.WaitCursor;
 
       bmp = null;
@@ -34,7 +34,7 @@ namespace Caldafen.Application
       finally
       {
         // 既定の オブジェクトのマウス ポインタを、ステータスを変更する前の状態に戻します。
-        Cursor.Current = currentCoursor;
+        Cursor.Current = currentCursor;
       }
 
       return bmp;
@@ -46,14 +46,14 @@ namespace Caldafen.Application
     void SetLeftBitmap([In] Bitmap bmp)
     {
       AoException excp = null;
-      Cursor currentCoursor = null;
+      Cursor currentCursor = null;
 
       if (bmp == null)
       {
         return;
       }
 
-      currentCoursor = Cursor.Current;
+      currentCursor = Cursor.Current;
       Cursor.Current = Cursors.WaitCursor;
       try
       {
@@ -117,7 +117,7 @@ namespace Caldafen.Application
           this.Width = minimumWindowWidth;   // Resize right window In fact.
         }
 
-        Cursor.Current = currentCoursor;
+        Cursor.Current = currentCursor;
       }
     }
 
@@ -127,14 +127,14 @@ namespace Caldafen.Application
     void SetRightBitmap([In] System.Drawing.Bitmap bmp)
     {
       AoException excp = null;
-      Cursor currentCoursor = null;
+      Cursor currentCursor = null;
 
       if (bmp == null)
       {
         return;
       }
 
-      currentCoursor = Cursor.Current;
+      currentCursor = Cursor.Current;
       Cursor.Current = Cursors.WaitCursor;
       try
       {
@@ -197,7 +197,7 @@ namespace Caldafen.Application
           this.Width = minimumWindowWidth;
         }
 
-        Cursor.Current = currentCoursor;
+        Cursor.Current = currentCursor;
       }
     }
 
@@ -402,7 +402,7 @@ namespace Caldafen.Application
     /// <summary>
     /// 数値連括り。
     /// </summary>
-    void CheckConinuousNumericalValue()
+    void CheckContinuousNumericalValue()
     {
       int i;
       string expression = null;
@@ -646,7 +646,7 @@ namespace Caldafen.Application
     /// <param name="funcParamList">Parameter values of function.</param>
     /// <param name="funcParamOffsetList">Each offset of function's param , like func(Offset)'s offset.</param>
     /// <returns>Parsed expression using paranthesys index.</returns>
-    string ReplaceParenthesysRangeToParam([In] string expression,
+    string ReplaceParenthesisRangeToParam([In] string expression,
       [In, Out] ref int paramStartIndex, [Out] ArrayList paramList,
       [Out] ArrayList paramOffsetList,
       [In, Out] ref short startIndexOfFuncParam,

@@ -40,7 +40,7 @@ namespace Caldafen.Application
 		}
 
 		[return : MarshalAs(UnmanagedType.U1)]
-		bool Is1HighOrEqualTo2([In] OperatorType op1, [In] OperatorType op2)
+		bool IsHigherOrEqualPriority([In] OperatorType op1, [In] OperatorType op2)
 		{
 			bool b;
 
@@ -338,17 +338,17 @@ namespace Caldafen.Application
 						}
 
 						argnoText = expression.Substring(c, d-c+1);
-						int j3 = 0;
+						int paramIndex = 0;
 
-						if(int.TryParse(argnoText, out j3))
+						if(int.TryParse(argnoText, out paramIndex))
 						{
-							reversePolishNotation.Add(j3);
+							reversePolishNotation.Add(paramIndex);
 						}
 
 						// The number after param indexes paramList; the offset added is the length
 						// of that stored text plus 2, not the length of the parsed token.
-						s = (string)paramList[j3];
-						int iCount4 = s.Length + 2;
+						s = (string)paramList[paramIndex];
+						int paramTokenLength = s.Length + 2;
 
 						j = expression.Length - (d+1);
 						s = null;
@@ -358,7 +358,7 @@ namespace Caldafen.Application
 							// 2자 미만일 경우는 찌꺼기
 							if(j < 2)
 							{
-								factorOffset = iCount4;
+								factorOffset = paramTokenLength;
 								ShowExpressionErrorPos();
 								throw new AoException("3:Unrecognizable factor, maybe mismatched parenthesis");
 							}
@@ -367,7 +367,7 @@ namespace Caldafen.Application
 						}
 
 						prevFactor = FactorType.param;
-						expressionOffset += iCount4;
+						expressionOffset += paramTokenLength;
 
 						return s;
 					}
@@ -401,8 +401,8 @@ namespace Caldafen.Application
 						}
 
 						funcText = expression.Substring(c, e-c+1);
-						int i3 = 0;
-						int.TryParse(funcText, out i3);
+						int opNum = 0;
+						int.TryParse(funcText, out opNum);
 						++e;
 
 						int offset = e+1;
@@ -423,33 +423,33 @@ namespace Caldafen.Application
 						}
 
 						funcText = expression.Substring(offset, e-offset+1);
-						short i4 = 0;
-						short.TryParse(funcText, out i4);
-						s = (string)funcParamList[i4];
-						int iCount4 = s.Length;
+						short argIndex = 0;
+						short.TryParse(funcText, out argIndex);
+						s = (string)funcParamList[argIndex];
+						int firstArgLength = s.Length;
 
-						int count5 = 0;
+						int secondArgLength = 0;
 
-						FactorType t2 = FactorType.func1;
-						// The postfix increment pushes the first argument index and then moves i4
+						FactorType factorType = FactorType.func1;
+						// The postfix increment pushes the first argument index and then moves argIndex
 						// on to the second argument's slot.
-						reversePolishNotation.Add(i4++);
+						reversePolishNotation.Add(argIndex++);
 
 						// Only atan2 and pow take two arguments; they push a second index and mark
 						// the factor as func2.
-						if(i3 == (int)OperatorType.atan2 || i3 == (int)OperatorType.pow)
+						if(opNum == (int)OperatorType.atan2 || opNum == (int)OperatorType.pow)
 						{
-							s = (string)funcParamList[i4];
-							count5 = s.Length + 1;
-							reversePolishNotation.Add(i4);
-							t2 = FactorType.func2;
+							s = (string)funcParamList[argIndex];
+							secondArgLength = s.Length + 1;
+							reversePolishNotation.Add(argIndex);
+							factorType = FactorType.func2;
 						}
 						// Worked example: pow with parameter texts of 3 and 2 characters gives 3 +
 						// 3 + (2 + 1) + 2 = 11, which matches "pow(" plus 3, then "," plus 2, then
 						// ")".
-						int offset2 = ((OperatorType)i3).ToString().Length + iCount4 + count5 + 2;
+						int funcTokenLength = ((OperatorType)opNum).ToString().Length + firstArgLength + secondArgLength + 2;
 
-						reversePolishNotation.Add((OperatorType)i3);
+						reversePolishNotation.Add((OperatorType)opNum);
 
 						j = expression.Length - (e+1);
 						s = null;
@@ -459,7 +459,7 @@ namespace Caldafen.Application
 							// 2자 미만일 경우는 찌꺼기
 							if(j < 2)
 							{
-								factorOffset = offset2;
+								factorOffset = funcTokenLength;
 								ShowExpressionErrorPos();
 								throw new AoException("3:Unrecognizable factor, maybe mismatched parenthesis");
 							}
@@ -467,8 +467,8 @@ namespace Caldafen.Application
 							s = expression.Substring(e+1, j);
 						}
 
-						prevFactor = t2;
-						expressionOffset += offset2;
+						prevFactor = factorType;
+						expressionOffset += funcTokenLength;
 
 						return s;
 					}
@@ -630,18 +630,18 @@ namespace Caldafen.Application
 
 				if(IsArithmetic4(t))
 				{
-					OperatorType t2 = ToOperatorType(t);
+					OperatorType op = ToOperatorType(t);
 
-					// Standard shunting-yard step: any stacked operator that Is1HighOrEqualTo2
+					// Standard shunting-yard step: any stacked operator that IsHigherOrEqualPriority
 					// reports as binding at least as tightly as the new one is popped first. This
 					// keeps evaluation left to right, so for example 8-3-2 gives 3.
 					while(operatorStack.Count > 0)
 					{
-						OperatorType t3 = (OperatorType)operatorStack.Peek();
+						OperatorType stackedOp = (OperatorType)operatorStack.Peek();
 
-						if(Is1HighOrEqualTo2(t3, t2))
+						if(IsHigherOrEqualPriority(stackedOp, op))
 						{
-							reversePolishNotation.Add(t3);
+							reversePolishNotation.Add(stackedOp);
 							operatorStack.Pop();
 						}
 						else
@@ -650,7 +650,7 @@ namespace Caldafen.Application
 						}
 					}
 
-					operatorStack.Push(t2);
+					operatorStack.Push(op);
 
 					d = 1;
 					e = expression.Length - 1;

@@ -441,7 +441,7 @@ namespace Caldafen.Application {
                 }
                 // Checks on the raw text come before blank characters are removed. After removal,
                 // separated numbers like "1 2" would merge into one.
-                CheckConinuousNumericalValue();
+                CheckContinuousNumericalValue();
                 text = RemoveBlankChars(text);
                 // Text made only of blanks is empty once they are removed, so the empty check is
                 // repeated.
@@ -470,7 +470,7 @@ namespace Caldafen.Application {
                 abbrSourceExpressionList = new ArrayList();
                 abbrPosList = new ArrayList();
                 operandList = 0;
-                expression = ReplaceParenthesysRangeToParam(text,
+                expression = ReplaceParenthesisRangeToParam(text,
                     ref posList, sourceExpressionList, sourcePosList,
                     ref operandList, abbrSourceExpressionList, abbrPosList);
                 // A fresh operator stack and output list are made per run, so nothing is left over
@@ -527,7 +527,7 @@ namespace Caldafen.Application {
                             // text, so the offset is reset to where that sub-expression started in
                             // its parent source.
                             expressionOffset = (int)sourcePosList[idx];
-                            expression = ReplaceParenthesysRangeToParam(expSource,
+                            expression = ReplaceParenthesisRangeToParam(expSource,
                                 ref posList, nextSourceExpressionList, nextSourcePosList,
                                 ref operandList, nextAbbrSourceExpressionList, nextAbbrPosList);
                             // The parser decides whether a sign is unary from the previous factor,
@@ -545,7 +545,7 @@ namespace Caldafen.Application {
                             expSource = (string)abbrSourceExpressionList[abbrPos];
                             reversePolishNotation = new ArrayList();
                             expressionOffset = (int)abbrPosList[abbrPos];
-                            expression = ReplaceParenthesysRangeToParam(expSource,
+                            expression = ReplaceParenthesisRangeToParam(expSource,
                                 ref posList, nextSourceExpressionList, nextSourcePosList,
                                 ref operandList, nextAbbrSourceExpressionList, nextAbbrPosList);
                             prevFactor = FactorType.none;
