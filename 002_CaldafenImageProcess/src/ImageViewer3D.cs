@@ -98,8 +98,7 @@ namespace Caldafen.ImageProcess
         image_            = null;
         // The integer range is widened here and narrowed back with int casts at load, so bitmap
         // thresholds round-trip unchanged.
-        RangeD _zThresholds = new RangeD (zThresholds);
-        zThresholds_      = _zThresholds;
+        zThresholds_      = new RangeD (zThresholds);
         colorMap_         = Default.colorMap;
         bmp_              = bmp;
         colorImage_       = null;
@@ -277,9 +276,9 @@ namespace Caldafen.ImageProcess
         else if (bmp_ != null)
         {
           // Fractional thresholds are truncated toward zero, so 12.7 to 200.9 becomes 12 to 200.
-          Range  _ZThresholds = new Range ((int) zThresholds_.Lower, 
-                                           (int) zThresholds_.Upper);
-          i3dImage.SetImage (bmp_, _ZThresholds);
+          Range  intZThresholds = new Range ((int) zThresholds_.Lower, 
+                                             (int) zThresholds_.Upper);
+          i3dImage.SetImage (bmp_, intZThresholds);
         }
         else if (colorImage_ != null)
         {
