@@ -621,22 +621,21 @@ namespace Caldafen.ImageProcess {
 				// reads element 5. This relies on the numeric control being limited to the
 				// profile's coordinate range by SetCursorFeature.
 				Int32 indexOfValue_ = valueX_ - ( Int32 ) profile_[ 0 ].X;
-				Double value2_ = profile_[ indexOfValue_ ].Y;
-				String currentCursor_ = String.Format( "Cursor: {0:d}, {1:g5}", valueX_, value2_ );
+				Double cursorIntensity_ = profile_[ indexOfValue_ ].Y;
+				String currentCursor_ = String.Format( "Cursor: {0:d}, {1:g5}", valueX_, cursorIntensity_ );
 				Double lockInPeriod_ = this.msLockInPeriod;
 				if ( lockInPeriod_ > 0 ) {
 					// With a positive lock-in period the cursor value is shifted by pi and scaled
 					// by period over 2*pi; for example a value of 0 with a 20 ms period gives (0 +
-					// pi) * 20 / (2 * pi) = 10. The shown value2_ is the raw profile intensity, so
+					// pi) * 20 / (2 * pi) = 10. The shown cursorIntensity_ is the raw profile intensity, so
 					// the bracketed number only means something when the intensities are phases in
 					// radians.
-					Double degree_ = ( value2_ + Math.PI ) * lockInPeriod_ / ( 2.0 * Math.PI );
-					currentCursor_ = String.Format( "Cursor: {0:d}, {1:g5} [{2:g5}]", valueX_, value2_, degree_ );
+					Double phaseTime_ = ( cursorIntensity_ + Math.PI ) * lockInPeriod_ / ( 2.0 * Math.PI );
+					currentCursor_ = String.Format( "Cursor: {0:d}, {1:g5} [{2:g5}]", valueX_, cursorIntensity_, phaseTime_ );
 				}
 				SizeF cursorSpace_ = g.MeasureString( currentCursor_, textFont_ );
 				Single right_ = graphArea_.Right;
-				Double topValue_2_ = graphArea_.Top;
-				Single top_ = ( Single ) ( topValue_2_ - cursorSpace_.Height );
+				Single top_ = ( Single ) ( topValue_ - cursorSpace_.Height );
 				g.DrawString( currentCursor_, textFont_, cursorLabelColor_, right_, top_, farLeftFormat_ );
 			}
 			cursorLabelColor_.Dispose();
