@@ -14,7 +14,7 @@ using Xunit;
 namespace Caldafen.Tests
 {
     /// <summary>
-    /// The rules the jobs rest on: the operations, the settings files and the worker thread.
+    /// The rules the forms and the calculator rest on: the operations, the settings files and the worker thread.
     /// </summary>
     public class RulesTests
     {
