@@ -379,7 +379,7 @@ namespace Caldafen.Image
 
         private void picViewingFrustum_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            Graphics giz = e.Graphics;
+            Graphics g = e.Graphics;
             Pen pen;
             int width = picViewingFrustum.Width;
             int height = picViewingFrustum.Height;
@@ -387,14 +387,14 @@ namespace Caldafen.Image
             Point pz0 = new Point(xPos, height);
             Point pz1 = new Point(xPos, 0);
             pen = new Pen(Color.Magenta);
-            giz.DrawLine(pen, pz1, pz0);
-            int yeye = picViewingFrustum.Height / 2;
+            g.DrawLine(pen, pz1, pz0);
+            int eyeY = picViewingFrustum.Height / 2;
 
             Pen penEyeLine = new Pen(Color.Blue);
             penEyeLine.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
-            Point ex1 = new Point(width, yeye);
-            Point ex0 = new Point(0, yeye);
-            giz.DrawLine(penEyeLine, ex0, ex1);
+            Point ex1 = new Point(width, eyeY);
+            Point ex0 = new Point(0, eyeY);
+            g.DrawLine(penEyeLine, ex0, ex1);
 
             double dblEyeZ = (double)numEyeZ.Value;
             double dblFov = (double)numFovAngle.Value * 0.5;
@@ -403,15 +403,15 @@ namespace Caldafen.Image
 
             // Reciprocal of the tangent of half the FOV angle. With FOV 1.0°, half is 0.5°, so the
             // value is about 114.6.
-            double tan = 1.0 / Math.Tan(radFov);
+            double cotHalfFov = 1.0 / Math.Tan(radFov);
 
             Range xFrustRange = new Range(10, xPos);
             // Range runs from eye Z down to 0, so eye Z lands on the left pixel 10 and 0 on xPos.
-            // Eye Z is negative here (box range -2000..-10), which puts the mapped point for tan +
-            // eyeZ between the two ends when tan is smaller than |eyeZ|.
+            // Eye Z is negative here (box range -2000..-10), which puts the mapped point for
+            // cotHalfFov + eyeZ between the two ends when cotHalfFov is smaller than |eyeZ|.
             RangeD eyeZRange = new RangeD(dblEyeZ, 0.0);
 
-            int farXPos = new DblToIntMap(eyeZRange, xFrustRange).ThickXToF(tan + dblEyeZ);
+            int farXPos = new DblToIntMap(eyeZRange, xFrustRange).ThickXToF(cotHalfFov + dblEyeZ);
             pen.Dispose();
             pen = new Pen(Color.Red);
 
@@ -419,14 +419,14 @@ namespace Caldafen.Image
             // edges at farXPos outline the frustum. The magenta line marks Z = 0 ten pixels from
             // the right edge.
             Point f0 = new Point(farXPos, 0);
-            Point f1 = new Point(10, yeye);
+            Point f1 = new Point(10, eyeY);
 
-            giz.DrawLine(pen, f1, f0);
+            g.DrawLine(pen, f1, f0);
 
             Point g0 = new Point(farXPos, height - 1);
-            Point g1 = new Point(10, yeye);
+            Point g1 = new Point(10, eyeY);
 
-            giz.DrawLine(pen, g1, g0);
+            g.DrawLine(pen, g1, g0);
             pen.Dispose();
             penEyeLine.Dispose();
         }
