@@ -321,11 +321,11 @@ namespace Caldafen.Application
       this.txtExpression.Text = str;
 
       int leftParenthesisIndex, rightParenthesisIndex;
-      bool hasLeftParenthesys, hasRightParenthesys;
+      bool hasLeftParenthesis, hasRightParenthesys;
 
       int insertTextLength = text.Length;
       hasRightParenthesys = false;
-      hasLeftParenthesys = false;
+      hasLeftParenthesis = false;
       leftParenthesisIndex = selectionStart;
       rightParenthesisIndex = selectionStart;
 
@@ -335,7 +335,7 @@ namespace Caldafen.Application
         if (str[i] == leftParenthesis)
         {
           leftParenthesisIndex = i;
-          hasLeftParenthesys = true;
+          hasLeftParenthesis = true;
         }
         if (str[i] == rightParenthesis)
         {
@@ -343,7 +343,7 @@ namespace Caldafen.Application
           hasRightParenthesys = true;
         }
       }
-      if (hasLeftParenthesys && hasRightParenthesys)
+      if (hasLeftParenthesis && hasRightParenthesys)
       {
         this.txtExpression.SelectionStart = leftParenthesisIndex + 1;
         this.txtExpression.SelectionLength = rightParenthesisIndex - leftParenthesisIndex - 1;
@@ -567,8 +567,7 @@ namespace Caldafen.Application
         this.sourceExpressionPosList[i] = (int)list[i];
       }
 
-      string str2 = builder.ToString();   // Remove.
-      return str2;
+      return builder.ToString();   // Remove.
     }
 
     /// <summary>
@@ -582,11 +581,10 @@ namespace Caldafen.Application
       int i;
       char ch;
       string str = null;
-      string text2;
       int loopCount = text.Length + 2;
 
       sb = new StringBuilder(loopCount);
-      sb.Append('\"');
+      sb.Append(doubleQuotation);
       str = text;
       for (i = 0; i < str.Length; i++)
       {
@@ -615,9 +613,8 @@ namespace Caldafen.Application
           sb.Append(ch);
         }
       }
-      sb.Append('\"');
-      text2 = sb.ToString();
-      return text2;
+      sb.Append(doubleQuotation);
+      return sb.ToString();
     }
 
     void ShowExpressionErrorPos()
@@ -659,7 +656,7 @@ namespace Caldafen.Application
       char ch;
       string str = null;
       int nLen;
-      bool hasparentheses;
+      bool hasParentheses;
       int nPos, j, nRightPos;
       bool hasAdjustsComma;
       string paramValue, param1Value, param2Value, param1IndexValue, func1, func2;
@@ -691,7 +688,7 @@ namespace Caldafen.Application
         ch = text[1];      // Next position of unary operator.
         if (!Char.IsDigit(ch))
         {
-          hasparentheses = false;
+          hasParentheses = false;
           str = null;
           if (expression.Length > 2)    // アンダー防止のため.
           {
@@ -703,11 +700,11 @@ namespace Caldafen.Application
               func1 = funcList[i];
               if (String.Compare(func1, str) == 0)
               {
-                hasparentheses = true;
+                hasParentheses = true;
                 break;
               }
             }
-            if (!hasparentheses)
+            if (!hasParentheses)
             {
               // Find the named images
               funcList = imageTexts;   // image.
@@ -716,13 +713,13 @@ namespace Caldafen.Application
                 func2 = funcList[i];
                 if (String.Compare(func2, str) == 0)
                 {
-                  hasparentheses = true;
+                  hasParentheses = true;
                   break;
                 }
               }
             }
           }
-          if (hasparentheses) // Contant value or variant value operator.
+          if (hasParentheses) // Contant value or variant value operator.
           {
             funcParamList.Add(str);
             funcParamOffsetList.Add(expressionOffset + nLen + 1);
@@ -735,7 +732,7 @@ namespace Caldafen.Application
           }
           else
           {
-            hasparentheses = false;
+            hasParentheses = false;
             hasParameter = false;
             nLength = 0;
             nRightPos = 0;
@@ -746,14 +743,14 @@ namespace Caldafen.Application
             {
               if (text[i] == leftParenthesis)
               {
-                if (!hasparentheses)
+                if (!hasParentheses)
                 {
                   nLength = i;
-                  hasparentheses = true;
+                  hasParentheses = true;
                 }
                 nRightParenthesisIndex++;  // for Search matching parenthesys.
               }
-              else if (text[i] == rightParenthesis && hasparentheses)
+              else if (text[i] == rightParenthesis && hasParentheses)
               {
                 nRightParenthesisIndex--;  // Search matching parenthesys.
                 if (nRightParenthesisIndex == 0)
@@ -800,7 +797,7 @@ namespace Caldafen.Application
       }
       while (nLeftParenthesisCount < text.Length)
       {
-        hasparentheses = false;
+        hasParentheses = false;
         hasParameter = false;
         nLeftParenthesisIndex = 0;
         nRightPos = 0;
@@ -809,14 +806,14 @@ namespace Caldafen.Application
         {
           if (text[i] == leftParenthesis)
           {
-            if (!hasparentheses)
+            if (!hasParentheses)
             {
               nLeftParenthesisIndex = i;
-              hasparentheses = true;
+              hasParentheses = true;
             }
             nRightParenthesisIndex++;  // for Search matching parenthesys.
           }
-          else if (text[i] == rightParenthesis && hasparentheses)
+          else if (text[i] == rightParenthesis && hasParentheses)
           {
             nRightParenthesisIndex--;  // Search matching parenthesys.
             if (nRightParenthesisIndex == 0)
@@ -827,7 +824,7 @@ namespace Caldafen.Application
             }
           }
         }
-        if (hasparentheses)
+        if (hasParentheses)
         {
           if (hasParameter)
           {
