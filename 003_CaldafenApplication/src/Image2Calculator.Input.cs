@@ -642,7 +642,7 @@ namespace Caldafen.Application
     /// <param name="startIndexOfFuncParam">func parameter start index, it will be func(4) index.</param>
     /// <param name="funcParamList">Parameter values of function.</param>
     /// <param name="funcParamOffsetList">Each offset of function's param , like func(Offset)'s offset.</param>
-    /// <returns>Parsed expression using paranthesys index.</returns>
+    /// <returns>Parsed expression using parenthesis index.</returns>
     string ReplaceParenthesisRangeToParam([In] string expression,
       [In, Out] ref int paramStartIndex, [Out] ArrayList paramList,
       [Out] ArrayList paramOffsetList,
@@ -661,7 +661,7 @@ namespace Caldafen.Application
       bool hasAdjustsComma;
       string paramValue, param1Value, param2Value, param1IndexValue, func1, func2;
       string[] funcList;
-      int nPosOfcomma, nArgument1Length, nArgument2Length;
+      int nPosOfComma, nArgument1Length, nArgument2Length;
       bool hasComma;
       string paramKey, expFuncKey;
 
@@ -843,14 +843,14 @@ namespace Caldafen.Application
                 if (j == 5 || j == 11)
                 {
                   hasComma = false;
-                  nPosOfcomma = nLeftParenthesisIndex;
+                  nPosOfComma = nLeftParenthesisIndex;
 
                   for (i = nLeftParenthesisIndex + 1; i < nRightPos; i++)
                   {
                     if (comma == text[i])    // search for arg2
                     {
                       hasComma = true;
-                      nPosOfcomma = i;
+                      nPosOfComma = i;
                       break;
                     }
                   }
@@ -863,7 +863,7 @@ namespace Caldafen.Application
 
                   }
 
-                  nArgument1Length = nPosOfcomma - nLeftParenthesisIndex - 1;     // Argument length.
+                  nArgument1Length = nPosOfComma - nLeftParenthesisIndex - 1;     // Argument length.
 
                   if (nArgument1Length <= 0)    // Read argument1.
                   {
@@ -878,17 +878,17 @@ namespace Caldafen.Application
                   funcParamList.Add(param1Value);
                   funcParamOffsetList.Add(expressionOffset + nLen + nLeftParenthesisIndex + 1);            // for display source position of error. 
 
-                  nArgument2Length = nRightPos - nPosOfcomma - 1;     // Argument2 length.
+                  nArgument2Length = nRightPos - nPosOfComma - 1;     // Argument2 length.
                   if (nArgument2Length <= 0)    // If argument not found.
                   {
-                    this.factorOffset = nLen + nPosOfcomma;        //  ',' index.
+                    this.factorOffset = nLen + nPosOfComma;        //  ',' index.
                     ShowExpressionErrorPos();
                     throw new AoException("13: Argument not found");
                   }
 
-                  param2Value = text.Substring(nPosOfcomma + 1, nArgument2Length);       // Read
+                  param2Value = text.Substring(nPosOfComma + 1, nArgument2Length);       // Read
                   funcParamList.Add(param2Value);
-                  funcParamOffsetList.Add(expressionOffset + nLen + nPosOfcomma + 1);               // for display source position of error.
+                  funcParamOffsetList.Add(expressionOffset + nLen + nPosOfComma + 1);               // for display source position of error.
 
                   nLeftParenthesisIndex = nLeftParenthesisIndex - nLength;
                   text = text.Remove(nLeftParenthesisIndex, nRightPos - nLeftParenthesisIndex + 1);
