@@ -321,10 +321,10 @@ namespace Caldafen.Application
       this.txtExpression.Text = str;
 
       int leftParenthesisIndex, rightParenthesisIndex;
-      bool hasLeftParenthesis, hasRightParenthesys;
+      bool hasLeftParenthesis, hasRightParenthesis;
 
       int insertTextLength = text.Length;
-      hasRightParenthesys = false;
+      hasRightParenthesis = false;
       hasLeftParenthesis = false;
       leftParenthesisIndex = selectionStart;
       rightParenthesisIndex = selectionStart;
@@ -340,10 +340,10 @@ namespace Caldafen.Application
         if (str[i] == rightParenthesis)
         {
           rightParenthesisIndex = i;
-          hasRightParenthesys = true;
+          hasRightParenthesis = true;
         }
       }
-      if (hasLeftParenthesis && hasRightParenthesys)
+      if (hasLeftParenthesis && hasRightParenthesis)
       {
         this.txtExpression.SelectionStart = leftParenthesisIndex + 1;
         this.txtExpression.SelectionLength = rightParenthesisIndex - leftParenthesisIndex - 1;
