@@ -253,6 +253,9 @@ namespace Caldafen.Tests
                 // The affine transform starts as the identity: it is turned.
                 if (f is AffineTransformSetup)
                     Ui.Find<NumericUpDown>(f).First().Value = 30;
+                // Noise of sigma 1 can come out smoother by chance: at sigma 10 the rise is certain.
+                else if (f is SigmaSetup && handler == "itmAddGaussianNoise_Click")
+                    Ui.Find<NumericUpDown>(f).First().Value = 10;
                 f.DialogResult = DialogResult.OK;
             });
             SimpleImage result = Current;
